@@ -1,0 +1,15 @@
+namespace JalneBex.ServiceModel
+{
+	/// <summary>
+	/// The kinds of object operation that a handler can intercept.
+	/// </summary>
+	public enum HandlingMethods
+	{
+		Create,
+		Modify,
+		Move,
+		Rename,
+		Delete,
+		PasswordSync
+	}
+}
