@@ -6,7 +6,7 @@ namespace JalneBex.ServiceModel
     /// Converts public query filters into internal ones; null input yields null.
     /// </summary>
     public class ConverterForSyncHistoryFilters :
-        IConverter<QcWorkflowSyncHistoryQueryFilter, WorkflowSyncHistoryQueryFilter>, IConverter<QcMappingSyncHistoryQueryFilter, MappingSyncHistoryQueryFilter>
+        IConverter<WorkflowSyncHistoryQueryFilter, QcWorkflowSyncHistoryQueryFilter>, IConverter<MappingSyncHistoryQueryFilter, QcMappingSyncHistoryQueryFilter>
     {
         /// <summary>
         /// Not part of either IConverter interface; wraps a workflow run as a summary, or null for

@@ -65,9 +65,9 @@ namespace JalneBex.ServiceModel
             var address      = new Uri(uri);
             // A UPN identity is used when one is given, otherwise an SPN identity built from an
             // empty string.
-            var identity     = upn != null
-                                                   ? EndpointIdentity.CreateUpnIdentity(upn)
-                                                   : EndpointIdentity.CreateSpnIdentity(string.Empty);
+            EndpointIdentity identity = upn != null
+                                                   ? new UpnEndpointIdentity(upn)
+                                                   : new SpnEndpointIdentity(string.Empty);
             var endpointAddress = new EndpointAddress(address, identity);
             return endpointAddress;
         }

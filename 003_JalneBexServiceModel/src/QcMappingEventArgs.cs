@@ -42,7 +42,7 @@ namespace JalneBex.ServiceModel
 
                 // A finished test-mode run has changed nothing yet, so it reports ready-to-commit
                 // instead of finished; this check must stay ahead of the switch.
-                if(stage == ExecutionStage.Finished && mode == ExecutionMode.Test)
+                if(stage == ExecutionStage.Finished && mode == ExecutionMode.TestMode)
                 {
                     return QcExecutionStatus.ReadyToCommitChanges;
                 }

@@ -10,7 +10,7 @@ namespace JalneBex.ServiceModel
 {
   public class QcService : IQcService, IDisposable
   {
-    private readonly ClientWrapper<IQcService> serviceClient;
+    private readonly ClientWrapper<Internal.IQcService> serviceClient;
     private readonly ClientWrapper<IQcServiceConfiguration> serviceConfigurationClient;
     private readonly QcServiceConnectionParameters connectionParameters;
     private readonly IQcClientManagersFactory clientManagersFactory;
@@ -52,7 +52,7 @@ namespace JalneBex.ServiceModel
     {
     }
 
-    internal IQcService QcServiceClient
+    internal Internal.IQcService QcServiceClient
     {
       get { return this.serviceClient.Client; }
     }

@@ -36,7 +36,7 @@ namespace JalneBex.ServiceModel
             using (var syncHistoryClient = this.CreateQcSyncHistoryClient())
             {
                 var qcWorkflowRunSummary = syncHistoryClient.GetWorkflowRun(workflowRunId);
-                var qcSummary = Converters1.ConverterForSyncHistoryObjects.Convert(qcWorkflowRunSummary);
+                var qcSummary = Converters.ConverterForSyncHistoryObjects.Convert(qcWorkflowRunSummary);
                 return qcSummary;
             }
         }
@@ -46,7 +46,7 @@ namespace JalneBex.ServiceModel
             using (var syncHistoryClient = this.CreateQcSyncHistoryClient())
             {
                 var qcMappingRunSummary = syncHistoryClient.GetMappingRun(mappingRunId);
-                var qcSummary = Converters1.ConverterForSyncHistoryObjects.Convert(qcMappingRunSummary);
+                var qcSummary = Converters.ConverterForSyncHistoryObjects.Convert(qcMappingRunSummary);
                 return qcSummary;
             }
         }
@@ -60,14 +60,14 @@ namespace JalneBex.ServiceModel
         {
             using (var syncHistoryClient = this.CreateQcSyncHistoryClient())
             {
-                var filters = Converters2.ConverterForSyncHistoryFilters.Convert(qcFilter);
+                var filters = Converters.ConverterForSyncHistoryFilters.Convert(qcFilter);
                 var mappingRuns = QcSyncHistoryManager.GetSyncHistoryObjects(
                     syncHistoryClient,
                     (sh) => sh.CreateFinishedMappingRunsChannelByFilter(filters),
                     (sh, channelId, pageSize) => sh.GetMappingRuns(channelId, pageSize));
                 foreach (var mappingRun in mappingRuns)
                 {
-                    var qcMappingRunSummary = Converters1.ConverterForSyncHistoryObjects.Convert(mappingRun);
+                    var qcMappingRunSummary = Converters.ConverterForSyncHistoryObjects.Convert(mappingRun);
                     yield return qcMappingRunSummary;
                 }
             }
@@ -81,14 +81,14 @@ namespace JalneBex.ServiceModel
         {
             using (var syncHistoryClient = this.CreateQcSyncHistoryClient())
             {
-                var filters = Converters2.ConverterForSyncHistoryFilters.Convert(qcFilter);
+                var filters = Converters.ConverterForSyncHistoryFilters.Convert(qcFilter);
                 var workflowRuns = QcSyncHistoryManager.GetSyncHistoryObjects(
                     syncHistoryClient,
                     (sh) => sh.CreateFinishedWorkflowRunsChannelByFilter(filters),
                     (sh, channelId, pageSize) => sh.GetWorkflowRuns(channelId, pageSize));
                 foreach (var workflowRun in workflowRuns)
                 {
-                    var qcWorkflowRunSummary = Converters1.ConverterForSyncHistoryObjects.Convert(workflowRun);
+                    var qcWorkflowRunSummary = Converters.ConverterForSyncHistoryObjects.Convert(workflowRun);
                     yield return qcWorkflowRunSummary;
                 }
             }
@@ -105,7 +105,7 @@ namespace JalneBex.ServiceModel
                 var stepRuns = syncHistoryClient.GetWorkflowStepRuns(workflowRunId);
                 foreach (var stepRun in stepRuns)
                 {
-                    var qcStepRunSummary = Converters1.ConverterForSyncHistoryObjects.Convert(stepRun);
+                    var qcStepRunSummary = Converters.ConverterForSyncHistoryObjects.Convert(stepRun);
                     yield return qcStepRunSummary;
                 }
             }

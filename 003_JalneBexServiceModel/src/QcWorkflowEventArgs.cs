@@ -53,7 +53,7 @@ namespace JalneBex.ServiceModel
 
                 // A test run that has finished is reported as awaiting commit rather than as
                 // finished, because its changes still need CommitRun.
-                if ((stage == ExecutionStage.Finished) && (mode == ExecutionMode.TestRun))
+                if ((stage == ExecutionStage.Finished) && (mode == ExecutionMode.TestMode))
                 {
                     return QcExecutionStatus.ReadyToCommitChanges;
                 }

@@ -9,7 +9,7 @@ namespace JalneBex.ServiceModel
     /// </summary>
     public class ReferencesSyncOptions
     {
-        public static readonly NotMappedReferencesAction DefaultNotMappedAction = NotMappedReferencesAction.Ignore;
+        public static readonly NotMappedReferencesAction DefaultNotMappedAction = NotMappedReferencesAction.Keep;
 
         internal ReferencesSyncOptions()
         {

@@ -35,7 +35,8 @@ namespace JalneBex.ServiceModel
         NullValue,
         ParentObject,
         Extension,
-        MergeRule
+        MergeRule,
+        Script
     }
 
     /// <summary>

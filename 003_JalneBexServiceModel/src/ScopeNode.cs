@@ -7,7 +7,7 @@ using JalneBex.UnifiedConnectorModel.Internal;
 namespace JalneBex.ServiceModel
 {
     /// <summary>
-    /// One scope entry: a container and how it is included, defaulting to ScopeEntryType.Object
+    /// One scope entry: a container and how it is included, defaulting to ScopeEntryType.Include
     /// when built from a container alone.
     /// </summary>
     public class ScopeNode : ConfigurationObject<ScopeNode>
@@ -27,7 +27,7 @@ namespace JalneBex.ServiceModel
         }
 
         public ScopeNode(ContainerNode container)
-            : this(container, ScopeEntryType.Object)
+            : this(container, ScopeEntryType.Include)
         {
         }
 

@@ -1,3 +1,4 @@
+using JalneBex.ServiceModel.Internal;
 namespace JalneBex.ServiceModel
 {
     /// <summary>

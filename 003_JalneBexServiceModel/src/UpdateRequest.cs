@@ -1,4 +1,5 @@
 using JalneBex.UnifiedConnectorModel;
+using JalneBex.ServiceModel.Internal;
 
 namespace JalneBex.ServiceModel
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using JalneBex.UnifiedConnectorModel.Internal;
-using JalneBex.UnifiedConnectorModel.Interfaces.Configuration;
 
 namespace JalneBex.ServiceModel
 {

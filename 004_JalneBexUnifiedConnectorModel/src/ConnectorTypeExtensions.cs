@@ -151,7 +151,11 @@ namespace JalneBex.UnifiedConnectorModel
     {
         Add,
         Delete,
-        Replace
+        Replace,
+        /// <summary>
+        /// Sets the attribute to the generated value; the default operation of an attribute rule.
+        /// </summary>
+        Update
     }
 
     /// <summary>
@@ -272,6 +276,10 @@ namespace JalneBex.UnifiedConnectorModel
         Integer,
         LargeInteger,
         DateTime,
-        Binary
+        Binary,
+        /// <summary>
+        /// Plain string values that are carried as they are; the type that Encryption accepts.
+        /// </summary>
+        COMMON
     }
 }

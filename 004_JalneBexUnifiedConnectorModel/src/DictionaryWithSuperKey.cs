@@ -1,4 +1,4 @@
-namespace JalneBex.UnifiedConnectorModel
+namespace JalneBex.UnifiedConnectorModel.Internal
 {
     using System.Collections.Generic;
 

@@ -42,11 +42,12 @@ namespace JalneBex.UnifiedConnectorModel
     }
 
     /// <summary>
-    /// One container of an import scope, included or excluded with what lies under it.
+    /// One container of an import scope, known by its id, included or excluded with what lies
+    /// under it.
     /// </summary>
     public class ScopeEntry
     {
-        public string Path { get; set; }
+        public string ContainerId { get; set; }
 
         public ScopeEntryType Type { get; set; }
     }

@@ -19,7 +19,7 @@ namespace JalneBex.ServiceModel.Internal
         /// </summary>
         public static bool IsReferenceRule(this QC.AttributeGenerationRule rule, String sourceObjectType, QC.Internal.ISchemaProvider srcSchemaProvider, String targetObjectType, QC.Internal.ISchemaProvider dstSchemaProvider)
         {
-            if (rule.ValueRule.RuleType == QC.ValueGenerationRuleType.AttributeValueRule)
+            if (rule.ValueRule.RuleType == QC.ValueGenerationRuleType.AttributeValue)
             {
                 Boolean isReverseSyncRule = rule.IsReverseSyncRule;
                 QC.AttributeValueRule valueRule = rule.ValueRule.AsAttributeValueRule;
@@ -101,7 +101,7 @@ namespace JalneBex.ServiceModel.Internal
         {
             // Rules with no target object rule are excluded, even when the argument is null,
             // because the comparer would dereference a null rule.
-            return new QC.AttributeGenerationRuleCollection(source.Where(rule => rule.TargetObjectRule != null && QC.ObjectRuleComparer.Instance.Equals(rule.TargetObjectRule, targetObjectRule)));
+            return new QC.AttributeGenerationRuleCollection(source.Where(rule => rule.TargetObjectRule != null && ObjectRuleComparer.Instance.Equals(rule.TargetObjectRule, targetObjectRule)));
         }
 
         public static Boolean HaveOptions(this QC.AttributeValueRule rule)
@@ -117,7 +117,7 @@ namespace JalneBex.ServiceModel.Internal
         {
             String usedObjectType = GetUsedObjectType(objectRule, objectType);
            
-            QC.AttributeSchemaCollection attributes = schemaProvider.GetAttributes(usedObjectType);
+            AttributeSchemaCollection attributes = schemaProvider.GetAttributes(usedObjectType);
             QC.AttributeSchema attrSchema = null;
 
             if (attributes != null && !String.IsNullOrEmpty(attrName)

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using JalneBex.ServiceModel.Internal.Cert;
@@ -27,7 +28,7 @@ namespace JalneBex.ServiceModel.Internal
             // The identity computed by the base is replaced by the service certificate. The URI
             // and headers are kept, so a UPN given for the connection is not used here.
             var identity        = new X509CertificateEndpointIdentity(CertificateFactory.CreateServiceSertificate());
-            var newEndPont = new EndpointAddress(endPointAddress.Uri, identity, endPointAddress.Headers);
+            var newEndPont = new EndpointAddress(endPointAddress.Uri, identity, endPointAddress.Headers.ToArray());
             return newEndPont;
         }
     }

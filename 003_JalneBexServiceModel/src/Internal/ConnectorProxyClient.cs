@@ -20,6 +20,7 @@ namespace JalneBex.ServiceModel.Internal
 		{
 		}
 
+#if NETFRAMEWORK
 		public ConnectorProxyClient(string endpointConfigurationName) :
 			base(endpointConfigurationName)
 		{
@@ -34,6 +35,7 @@ namespace JalneBex.ServiceModel.Internal
 			base(endpointConfigurationName, remoteAddress)
 		{
 		}
+#endif
 
 		public ConnectorProxyClient(Binding binding, EndpointAddress remoteAddress) :
 			base(binding, remoteAddress)

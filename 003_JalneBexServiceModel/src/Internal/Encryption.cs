@@ -91,7 +91,7 @@ namespace JalneBex.ServiceModel.Internal
             {
                 switch (algorithmWrapper.AlgorithmType)
                 {
-                    case AlgorithmTypes.AES:
+                    case AlgorithmTypes.Aes:
                         encryption = new Encryption(new SymmetricEncryptionManager(algorithmWrapper.AesAlgorithm));
                         break;
                     case AlgorithmTypes.RSA:

@@ -21,6 +21,7 @@ namespace JalneBex.ServiceModel.Internal
 	    {
 	    }
 	
+#if NETFRAMEWORK
 	    public RemoteConnectorProxyClient(InstanceContext callbackInstance, string endpointConfigurationName) : 
 			base(callbackInstance, endpointConfigurationName)
 	    {
@@ -35,6 +36,7 @@ namespace JalneBex.ServiceModel.Internal
 			base(callbackInstance, endpointConfigurationName, remoteAddress)
 	    {
 	    }
+#endif
 	
 	    /// <summary>
 	    /// Builds the client from an explicit binding and address instead of an endpoint named in

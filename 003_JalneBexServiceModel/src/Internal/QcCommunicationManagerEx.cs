@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.ServiceModel;
 using System.Security.Cryptography.X509Certificates;
 using JalneBex.ServiceModel.Internal.Cert;
@@ -43,15 +44,16 @@ namespace JalneBex.ServiceModel.Internal
         /// <param name="port">The port.</param>
         /// <param name="upn">The upn.</param>
         /// <param name="wcfServiceName">Name of the WCF service.</param>
-        protected override EndpointAddress CreateEndpointAddress(string serverName, int? port, string upn, string wcfServiceName)
+        /// <param name="servicePathLocal">The service path on the server.</param>
+        protected override EndpointAddress CreateEndpointAddress(string serverName, int? port, string upn, string wcfServiceName, string servicePathLocal)
         {
-            EndpointAddress endpointAddress = base.CreateEndpointAddress(serverName, port, upn, wcfServiceName);
+            EndpointAddress endpointAddress = base.CreateEndpointAddress(serverName, port, upn, wcfServiceName, servicePathLocal);
             // Appends the service name followed by "/UserName" to the base address, so this client
             // targets the user-name endpoint rather than the base endpoint.
             Uri uri = new Uri(endpointAddress.Uri, String.Format("{0}/UserName", wcfServiceName));
             // The expected service identity is the certificate from CertificateFactory, and the
             // headers of the base address are carried over unchanged.
-            EndpointAddress resultEndpointAddress = new EndpointAddress(uri, new X509CertificateEndpointIdentity(CertificateFactory.CreateServiceSertificate()), endpointAddress.Headers);
+            EndpointAddress resultEndpointAddress = new EndpointAddress(uri, new X509CertificateEndpointIdentity(CertificateFactory.CreateServiceSertificate()), endpointAddress.Headers.ToArray());
             return resultEndpointAddress;
         }
     }

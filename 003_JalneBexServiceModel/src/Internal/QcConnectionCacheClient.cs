@@ -15,6 +15,7 @@ namespace JalneBex.ServiceModel.Internal
 		{
 		}
 
+#if NETFRAMEWORK
 		public QcConnectionCacheClient(string endpointConfigurationName) :
 			base(endpointConfigurationName)
 		{
@@ -29,6 +30,7 @@ namespace JalneBex.ServiceModel.Internal
 			base(endpointConfigurationName, remoteAddress)
 		{
 		}
+#endif
 
 		public QcConnectionCacheClient(Binding binding, EndpointAddress remoteAddress) :
 			base(binding, remoteAddress)

@@ -3,7 +3,6 @@ using System.ServiceModel;
 using System.Security;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
-using System.ServiceModel.Configuration;
 using System.ServiceModel.Description;
 using System.ServiceModel.Dispatcher;
 using System.ServiceModel.Channels;
@@ -25,6 +24,7 @@ namespace JalneBex.ServiceModel.Internal
         {
         }
 
+#if NETFRAMEWORK
         /// <summary>
         /// Initializes a new instance of the QcServiceMonitorClient class.
         /// </summary>
@@ -56,6 +56,7 @@ namespace JalneBex.ServiceModel.Internal
             : base(callbackInstance, endpointConfigurationName, remoteAddress)
         {
         }
+#endif
 
         /// <summary>
         /// Initializes a new instance of the QcServiceMonitorClient class.

@@ -16,6 +16,7 @@ namespace JalneBex.ServiceModel.Internal
 		{
 		}
 
+#if NETFRAMEWORK
 		public QcSyncHistoryClient(string endpointConfigurationName)
 			: base(endpointConfigurationName)
 		{
@@ -30,6 +31,7 @@ namespace JalneBex.ServiceModel.Internal
 			: base(endpointConfigurationName, remoteAddress)
 		{
 		}
+#endif
 
 		public QcSyncHistoryClient(Binding binding, EndpointAddress remoteAddress)
 			: base(binding, remoteAddress)

@@ -5,7 +5,7 @@ using System.Text;
 namespace JalneBex.ServiceModel.Internal
 {
     /// <summary>
-    /// Uses the raw RSA EncryptValue and DecryptValue primitives, and the plaintext is encoded as
+    /// Uses RSA with PKCS#1 v1.5 padding, and the plaintext is encoded as
     /// UTF-16.
     /// </summary>
     internal class RsaEncryptionManager : IEncryptionManager, IDisposable
@@ -26,7 +26,7 @@ namespace JalneBex.ServiceModel.Internal
             byte[] bytes = Encoding.Unicode.GetBytes(str);
             // Input size is limited by the key modulus, so long strings cannot be encrypted this
             // way.
-            byte[] result = this.algorithm.EncryptValue(bytes);
+            byte[] result = this.algorithm.Encrypt(bytes, RSAEncryptionPadding.Pkcs1);
             return result;
         }
 
@@ -36,7 +36,7 @@ namespace JalneBex.ServiceModel.Internal
             {
                 return null;
             }
-            byte[] bytes2 = this.algorithm.DecryptValue(bytes);
+            byte[] bytes2 = this.algorithm.Decrypt(bytes, RSAEncryptionPadding.Pkcs1);
             string result = Encoding.Unicode.GetString(bytes2);
             return result;
         }

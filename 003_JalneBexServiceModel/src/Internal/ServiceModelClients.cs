@@ -16,6 +16,7 @@ namespace JalneBex.ServiceModel.Internal {
         public QcConnectorsEnumeratorServiceClient() {
         }
 
+#if NETFRAMEWORK
         /// <remarks/>
         public QcConnectorsEnumeratorServiceClient(string endpointConfigurationName) : 
                 base(endpointConfigurationName) {
@@ -30,6 +31,7 @@ namespace JalneBex.ServiceModel.Internal {
         public QcConnectorsEnumeratorServiceClient(string endpointConfigurationName, System.ServiceModel.EndpointAddress remoteAddress) : 
                 base(endpointConfigurationName, remoteAddress) {
         }
+#endif
 
         /// <remarks/>
         public QcConnectorsEnumeratorServiceClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 
@@ -83,6 +85,7 @@ namespace JalneBex.ServiceModel.Internal {
         public QcRollbackClient() {
         }
         
+#if NETFRAMEWORK
         /// <remarks/>
         public QcRollbackClient(string endpointConfigurationName) : 
                 base(endpointConfigurationName) {
@@ -97,6 +100,7 @@ namespace JalneBex.ServiceModel.Internal {
         public QcRollbackClient(string endpointConfigurationName, System.ServiceModel.EndpointAddress remoteAddress) : 
                 base(endpointConfigurationName, remoteAddress) {
         }
+#endif
         
         /// <remarks/>
         public QcRollbackClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 
@@ -119,6 +123,7 @@ namespace JalneBex.ServiceModel.Internal {
         public QcServiceHostConfigurationClient() {
         }
         
+#if NETFRAMEWORK
         /// <remarks/>
         public QcServiceHostConfigurationClient(string endpointConfigurationName) : 
                 base(endpointConfigurationName) {
@@ -133,6 +138,7 @@ namespace JalneBex.ServiceModel.Internal {
         public QcServiceHostConfigurationClient(string endpointConfigurationName, System.ServiceModel.EndpointAddress remoteAddress) : 
                 base(endpointConfigurationName, remoteAddress) {
         }
+#endif
         
         /// <remarks/>
         public QcServiceHostConfigurationClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 
@@ -167,6 +173,7 @@ namespace JalneBex.ServiceModel.Internal {
         public QcServiceConfigurationClient() {
         }
         
+#if NETFRAMEWORK
         /// <remarks/>
         public QcServiceConfigurationClient(string endpointConfigurationName) : 
                 base(endpointConfigurationName) {
@@ -181,6 +188,7 @@ namespace JalneBex.ServiceModel.Internal {
         public QcServiceConfigurationClient(string endpointConfigurationName, System.ServiceModel.EndpointAddress remoteAddress) : 
                 base(endpointConfigurationName, remoteAddress) {
         }
+#endif
         
         /// <remarks/>
         public QcServiceConfigurationClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 
@@ -263,6 +271,7 @@ namespace JalneBex.ServiceModel {
         public PasswordManagerClient() {
         }
         
+#if NETFRAMEWORK
         /// <remarks/>
         public PasswordManagerClient(string endpointConfigurationName) : 
                 base(endpointConfigurationName) {
@@ -277,6 +286,7 @@ namespace JalneBex.ServiceModel {
         public PasswordManagerClient(string endpointConfigurationName, System.ServiceModel.EndpointAddress remoteAddress) : 
                 base(endpointConfigurationName, remoteAddress) {
         }
+#endif
         
         /// <remarks/>
         public PasswordManagerClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 
@@ -284,26 +294,26 @@ namespace JalneBex.ServiceModel {
         }
         
         /// <remarks/>
-        public System.Collections.Generic.IEnumerable<JalneBex.ServiceModel.Internal.ConnectionEntry> GetAllAvailableConnections() {
+        public System.Collections.Generic.IEnumerable<JalneBex.ServiceModel.ConnectionEntry> GetAllAvailableConnections() {
             // The result is materialized by serialization before it is returned, so the sequence
             // can be enumerated more than once.
             return base.Channel.GetAllAvailableConnections();
         }
         
         /// <remarks/>
-        public System.Collections.Generic.IEnumerable<JalneBex.ServiceModel.Internal.ConnectionEntry> GetAvailableConnectionsForUser(System.Guid userObjectGuid) {
+        public System.Collections.Generic.IEnumerable<JalneBex.ServiceModel.ConnectionEntry> GetAvailableConnectionsForUser(System.Guid userObjectGuid) {
             return base.Channel.GetAvailableConnectionsForUser(userObjectGuid);
         }
         
         /// <remarks/>
-        public bool ResetPassword(System.Guid userObjectGuid, string newPassword, System.Collections.Generic.IEnumerable<JalneBex.ServiceModel.Internal.ConnectionEntry> connections, out System.Collections.Generic.IDictionary<string, string> errors) {
+        public bool ResetPassword(System.Guid userObjectGuid, string newPassword, System.Collections.Generic.IEnumerable<JalneBex.ServiceModel.ConnectionEntry> connections, out System.Collections.Generic.IDictionary<string, string> errors) {
             // Failures are reported per connection through the errors dictionary rather than as
             // exceptions, so a false return can still mean that some connections were updated.
             return base.Channel.ResetPassword(userObjectGuid, newPassword, connections, out errors);
         }
         
         /// <remarks/>
-        public bool ChangePassword(System.Guid userObjectGuid, string oldPassword, string newPassword, System.Collections.Generic.IEnumerable<JalneBex.ServiceModel.Internal.ConnectionEntry> connections, out System.Collections.Generic.IDictionary<string, string> errors) {
+        public bool ChangePassword(System.Guid userObjectGuid, string oldPassword, string newPassword, System.Collections.Generic.IEnumerable<JalneBex.ServiceModel.ConnectionEntry> connections, out System.Collections.Generic.IDictionary<string, string> errors) {
             // As with ResetPassword, the bool result and the errors dictionary together describe
             // the outcome; the old password is sent to the service alongside the new one.
             return base.Channel.ChangePassword(userObjectGuid, oldPassword, newPassword, connections, out errors);
@@ -318,6 +328,7 @@ namespace JalneBex.ServiceModel {
         public QcPasswordServiceClient() {
         }
         
+#if NETFRAMEWORK
         /// <remarks/>
         public QcPasswordServiceClient(string endpointConfigurationName) : 
                 base(endpointConfigurationName) {
@@ -332,6 +343,7 @@ namespace JalneBex.ServiceModel {
         public QcPasswordServiceClient(string endpointConfigurationName, System.ServiceModel.EndpointAddress remoteAddress) : 
                 base(endpointConfigurationName, remoteAddress) {
         }
+#endif
         
         /// <remarks/>
         public QcPasswordServiceClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 
@@ -346,7 +358,7 @@ namespace JalneBex.ServiceModel {
         }
         
         /// <remarks/>
-        public void SyncPasswords(System.Collections.Generic.IList<JalneBex.ServiceModel.Internal.ChangePasswordEntry> entries, System.Collections.Generic.IList<System.Guid> connectionIds) {
+        public void SyncPasswords(System.Collections.Generic.IList<JalneBex.ServiceModel.ChangePasswordEntry> entries, System.Collections.Generic.IList<System.Guid> connectionIds) {
             // The same connection list applies to every entry in the batch.
             base.Channel.SyncPasswords(entries, connectionIds);
         }
@@ -363,6 +375,7 @@ namespace JalneBex.ServiceModel.Internal {
         public QcServiceClient() {
         }
         
+#if NETFRAMEWORK
         /// <remarks/>
         public QcServiceClient(string endpointConfigurationName) : 
                 base(endpointConfigurationName) {
@@ -377,6 +390,7 @@ namespace JalneBex.ServiceModel.Internal {
         public QcServiceClient(string endpointConfigurationName, System.ServiceModel.EndpointAddress remoteAddress) : 
                 base(endpointConfigurationName, remoteAddress) {
         }
+#endif
         
         /// <remarks/>
         public QcServiceClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 
@@ -627,7 +641,7 @@ namespace JalneBex.ServiceModel.Internal {
         }
         
         /// <remarks/>
-        public JalneBex.ServiceModel.Internal.ExtensionInfo[] EnumerateExtensions() {
+        public JalneBex.ServiceModel.ExtensionInfo[] EnumerateExtensions() {
             return base.Channel.EnumerateExtensions();
         }
         

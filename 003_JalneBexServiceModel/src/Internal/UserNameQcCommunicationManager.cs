@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.ServiceModel;
 using JalneBex.ServiceModel.Internal.Cert;
 
@@ -35,7 +36,7 @@ namespace JalneBex.ServiceModel.Internal
             var newEndpointAddress = new EndpointAddress(
                 newEndpointAddressUri,
                 new X509CertificateEndpointIdentity(CertificateFactory.CreateServiceSertificate()),
-                sourceEndpointAddress.Headers);
+                sourceEndpointAddress.Headers.ToArray());
 
             return newEndpointAddress;
         }

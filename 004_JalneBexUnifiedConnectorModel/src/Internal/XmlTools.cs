@@ -112,7 +112,7 @@ namespace JalneBex.UnifiedConnectorModel.Internal
         /// </typeparam>
         /// <param name="parentReader">An XmlReader instance, that is used to parse internal representation.</param>
         /// <returns>Typed object loaded from stream.</returns>
-        public static TXmlSerializableType CreateFromReader<TXmlSerializableType>(XmlReader parentReader)
+        public static TXmlSerializableType CreateFromReader<TXmlSerializableType>(this XmlReader parentReader)
             where TXmlSerializableType : IXmlSerializable, new()
         {
             return CreateFromReader<TXmlSerializableType>(parentReader, true);
@@ -128,7 +128,7 @@ namespace JalneBex.UnifiedConnectorModel.Internal
         /// <param name="readEndElement">Determines, if a method has to read the element, stored after the end
         /// of object's own XML data. If it is true, an end element will be readed with a specified XmlReader.</param>
         /// <returns>Typed object loaded from stream.</returns>
-        public static TXmlSerializableType CreateFromReader<TXmlSerializableType>(XmlReader parentReader, bool readEndElement)
+        public static TXmlSerializableType CreateFromReader<TXmlSerializableType>(this XmlReader parentReader, bool readEndElement)
             where TXmlSerializableType : IXmlSerializable, new()
         {
             TXmlSerializableType instance = new TXmlSerializableType();
@@ -219,7 +219,7 @@ namespace JalneBex.UnifiedConnectorModel.Internal
         /// <param name="item">A container item to read from XmlReader.</param>
         /// <param name="readFunc">A function to read item from XmlReader.</param>
         /// <returns>Same item with values loaded from XML.</returns>
-        public static T ReadInOuterScope<T>(XmlReader parentReader, T item, Action<XmlReader, T> readFunc)
+        public static T ReadInOuterScope<T>(this XmlReader parentReader, T item, Action<XmlReader, T> readFunc)
         {
             return ReadInOuterScope(parentReader, item, readFunc, true);
         }
@@ -234,7 +234,7 @@ namespace JalneBex.UnifiedConnectorModel.Internal
         /// <param name="readEndElement">Determines, if a method has to read the element, stored after the end
         /// of object's own XML data. If it is true, an end element will be readed with a specified XmlReader.</param>
         /// <returns>Same item with values loaded from XML.</returns>
-        public static T ReadInOuterScope<T>(XmlReader parentReader, T item, Action<XmlReader, T> readFunc,
+        public static T ReadInOuterScope<T>(this XmlReader parentReader, T item, Action<XmlReader, T> readFunc,
             bool readEndElement)
         {
             // The same subtree and end-tag rules apply as in CreateFromReader. The item is filled
