@@ -56,9 +56,9 @@ namespace JalneBex.ManagementShell.QCServiceClient
         {
             get 
             {
-                // A Warning status also counts as success, so a step that finished with warnings
+                // A PartialSuccess status also counts as success, so a step that finished with warnings
                 // reports true.
-                return (StepRunSummary.Status == RunStatus.Success || StepRunSummary.Status == RunStatus.Warning);
+                return (StepRunSummary.Status == RunStatus.Success || StepRunSummary.Status == RunStatus.PartialSuccess);
             }
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.ServiceModel;
 using JalneBex.ManagementShell.QCServiceClient.Cert;
 using JalneBex.ManagementShell.QCServiceClient.Managers;
@@ -30,7 +31,7 @@ namespace JalneBex.ManagementShell.QCServiceClient.Communication
             // The server is identified by the bundled service certificate, not by the UPN or SPN
             // from the base address. Headers are carried over.
             var endpointAddress = new EndpointAddress(baseUri,
-                new X509CertificateEndpointIdentity(CertificateFactory.CreateServiceSertificate()), baseEndpointAddress.Headers);
+                new X509CertificateEndpointIdentity(CertificateFactory.CreateServiceSertificate()), baseEndpointAddress.Headers.ToArray());
             return endpointAddress;
         }
     }

@@ -54,8 +54,8 @@ namespace JalneBex.ManagementShell.QCServiceClient.Managers
             // still creates a UPN identity.
             var endpointIdentity =
                             (upn != null)
-                                ? EndpointIdentity.CreateUpnIdentity(upn)
-                                : EndpointIdentity.CreateSpnIdentity(string.Empty);
+                                ? (EndpointIdentity)new UpnEndpointIdentity(upn)
+                                : new SpnEndpointIdentity(string.Empty);
 
             var retEndpointAddress = new EndpointAddress(endpointAddress, endpointIdentity);
 

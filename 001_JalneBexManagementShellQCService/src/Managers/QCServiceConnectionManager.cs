@@ -1,8 +1,8 @@
 using System;
 using JalneBex.ServiceModelPublic;
-using JalneBex.ManagementShell.QCServiceClient.Utils;
 using System.ServiceModel;
 using NLog;
+using System.Security;
 using System.ServiceModel.Channels;
 
 namespace JalneBex.ManagementShell.QCServiceClient.Managers
@@ -46,16 +46,29 @@ namespace JalneBex.ManagementShell.QCServiceClient.Managers
             }
             catch (CommunicationObjectFaultedException ex)
             {
-                // The format string has no placeholder, so ex.Message is not part of the resulting
-                // text.
-                resultMessage = string.Format("Communication error (probably Quick Connect service is unavailable).", ex.Message);
+                resultMessage = string.Format("Communication error (probably Quick Connect service is unavailable). {0}", ex.Message);
                 return false;
             }
             catch (Exception ex)
             {
-                resultMessage = string.Format("Communication error.", ex.Message);
+                resultMessage = string.Format("Communication error. {0}", ex.Message);
                 return false;
             }
+        }
+
+        /// <summary>
+        /// Connects to the service group behind the server name with user-name sign-in, as
+        /// ConnectQCService does for one set of connection parameters.
+        /// </summary>
+        public QCServiceConnection ConnectQCServiceGroup(string serverName, string userName, string userPassword)
+        {
+            var password = new SecureString();
+            foreach (char c in userPassword ?? string.Empty)
+            {
+                password.AppendChar(c);
+            }
+            password.MakeReadOnly();
+            return ConnectQCService(new ConnectionParameters(serverName, null, null, userName, password, null));
         }
 
         private QCSyncHistoryReaderClient CreateQCSyncHistoryReader(ConnectionParameters connectionParameters)
