@@ -1,4 +1,5 @@
 using JalneBex.ServiceModel.Internal;
+using JalneBex.UnifiedConnectorModel;
 using JalneBex.UnifiedConnectorModel.Internal;
 
 using System;
@@ -269,6 +270,64 @@ namespace JalneBex.ServiceModel
     IQcConnection IQcService.GetConnection (string connectionName)
     {
       return GetConnection (connectionName);
+    }
+
+    /// <summary>
+    /// Searches the objects that the service holds for a connection in its connection cache, of
+    /// every object type, below the entry at basePath (the whole connection when it is empty), as
+    /// far as scope reaches. Only the attributes named in attributesToLoad are kept, or all of
+    /// them when none are named.
+    /// </summary>
+    public IEnumerable<SystemEntry> SearchEntry (string[] attributesToLoad, Guid connectionId, QuestSearchScope scope, string basePath)
+    {
+      List<SystemEntry> entries;
+      using (QcConnection connection = GetConnection (connectionId))
+      {
+        IQcConnectionCache cache = connection.Cache;
+        entries = cache.AvailableObjectTypes().SelectMany (objectType => cache.GetObjects (objectType, null)).ToList();
+      }
+      var byPath = new Dictionary<string, SystemEntry> (StringComparer.OrdinalIgnoreCase);
+      foreach (SystemEntry entry in entries.Where (e => e.Path != null))
+      {
+        byPath[entry.Path] = entry;
+      }
+      var result = entries.Where (entry => IsInScope (entry, byPath, scope, basePath ?? string.Empty)).ToList();
+      if (attributesToLoad != null && attributesToLoad.Length > 0)
+      {
+        foreach (SystemEntry entry in result)
+        {
+          entry.Attributes.RemoveAll (a => !attributesToLoad.Contains (a.Name, StringComparer.OrdinalIgnoreCase));
+        }
+      }
+      return result;
+    }
+
+    private static bool IsInScope (SystemEntry entry, IDictionary<string, SystemEntry> byPath, QuestSearchScope scope, string basePath)
+    {
+      switch (scope)
+      {
+        case QuestSearchScope.Base:
+          return string.Equals (entry.Path, basePath, StringComparison.OrdinalIgnoreCase);
+        case QuestSearchScope.OneLevel:
+          return string.Equals (entry.ParentPath, basePath, StringComparison.OrdinalIgnoreCase);
+        default:
+          if (basePath.Length == 0)
+          {
+            return true;
+          }
+          // Walks up through the parents that the connection holds, so a loop of paths ends.
+          var seen = new HashSet<string> (StringComparer.OrdinalIgnoreCase);
+          for (SystemEntry current = entry; current != null && seen.Add (current.Path ?? string.Empty); )
+          {
+            if (string.Equals (current.Path, basePath, StringComparison.OrdinalIgnoreCase) ||
+                string.Equals (current.ParentPath, basePath, StringComparison.OrdinalIgnoreCase))
+            {
+              return true;
+            }
+            byPath.TryGetValue (current.ParentPath ?? string.Empty, out current);
+          }
+          return false;
+      }
     }
 
     public void DeleteConnection (Guid connectionId)

@@ -120,6 +120,30 @@ namespace JalneBex.ServiceModel
             set { workflowStepConfig.RunByScheduler = value; }
         }
 
+        public bool RunPreSyncScript
+        {
+            get { return workflowStepConfig.RunPreSyncScript; }
+            set { workflowStepConfig.RunPreSyncScript = value; }
+        }
+
+        public string PreSyncScript
+        {
+            get { return workflowStepConfig.PreSyncScript; }
+            set { workflowStepConfig.PreSyncScript = value; }
+        }
+
+        public bool RunPostSyncScript
+        {
+            get { return workflowStepConfig.RunPostSyncScript; }
+            set { workflowStepConfig.RunPostSyncScript = value; }
+        }
+
+        public string PostSyncScript
+        {
+            get { return workflowStepConfig.PostSyncScript; }
+            set { workflowStepConfig.PostSyncScript = value; }
+        }
+
         public WorkflowStepExtensionHandlers ExtensionHandlers
         {
             get { return workflowStepConfig.ExtensionHandlers; }

@@ -109,6 +109,11 @@ namespace JalneBex.ServiceModel
             get { return this.innerRule as ParentObjectRule; }
         }
 
+        public ScriptRule AsScriptRule
+        {
+            get { return this.innerRule as ScriptRule; }
+        }
+
         public static ValueGenerationRule CreateStringValueRule()
         {
             return new ValueGenerationRule(new StringValueRule());

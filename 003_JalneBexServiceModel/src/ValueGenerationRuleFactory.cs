@@ -51,6 +51,11 @@ namespace JalneBex.ServiceModel
             return new ValueGenerationRule(new AttributeValueRule(ObjectRule.CreateParentContainerRule()));
         }
 
+        public static ValueGenerationRule CreateScriptRule()
+        {
+            return new ValueGenerationRule(new ScriptRule());
+        }
+
         public static ValueGenerationRule CreateMergeValueRule()
         {
             return new ValueGenerationRule(new MergeValueRule());

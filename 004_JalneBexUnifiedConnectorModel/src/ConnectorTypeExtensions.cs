@@ -242,6 +242,17 @@ namespace JalneBex.UnifiedConnectorModel
     }
 
     /// <summary>
+    /// How far a search reaches below its base: the base entry alone, the entries directly in it,
+    /// or everything under it.
+    /// </summary>
+    public enum QuestSearchScope
+    {
+        Base,
+        OneLevel,
+        Subtree
+    }
+
+    /// <summary>
     /// Defines a set of methods, a <see cref="IConnector"/> object can keep up-to-date with
     /// changes in actual objects properties.
     /// </summary>

@@ -126,7 +126,7 @@ namespace JalneBex.ManagementShell.Generic
                 if (value is SecureString)
                 {
                     source.ConnectionParameters.Add(entry.Key.ToString(),
-                        ConvertHelper.SecureStringToString(value as SecureString), true);
+                        Commandlets.BusinessLogic.ConnectionParameters.ToPlainString(value as SecureString), true);
                 }
                 else
                 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Management.Automation;
 using System.Linq;
-using System.Runtime.Remoting.Contexts;
 using System.Xml.Serialization;
 using System.Security.Cryptography.X509Certificates;
 
@@ -60,7 +59,7 @@ namespace JalneBex.ManagementShell.Generic
             {
                 if (source.RuleType == ValueGenerationRuleType.AttributeValue)
                     return source.AsAttributeValueRule.SourceAttributeName;
-                if (source.RuleType == ValueGenerationRuleType.ByRule)
+                if (source.RuleType == ValueGenerationRuleType.Rule)
                 {
                     // A new entry list is built on every read, with this rule as the parent of
                     // each entry.
@@ -83,7 +82,7 @@ namespace JalneBex.ManagementShell.Generic
                     return QCValueGenerationRuleType.Attribute.ToString();
                 if (source.RuleType == ValueGenerationRuleType.Script)
                     return QCValueGenerationRuleType.Script.ToString();
-                if (source.RuleType == ValueGenerationRuleType.ByRule)
+                if (source.RuleType == ValueGenerationRuleType.Rule)
                     return QCValueGenerationRuleType.Rule.ToString();
                 return null;
             }

@@ -169,11 +169,11 @@ namespace JalneBex.ManagementShell.Generic
                 // case untouched.
                 if (capitalization == QCCase.Uppercase)
                 {
-                    entry.AsAttributeRuleEntry.ChangeCapitalizationTo = Case.UpperCase;
+                    entry.AsAttributeRuleEntry.ChangeCapitalizationTo = Case.Uppercase;
                 }
                 if (capitalization == QCCase.Lowercase)
                 {
-                    entry.AsAttributeRuleEntry.ChangeCapitalizationTo = Case.LowerCase;
+                    entry.AsAttributeRuleEntry.ChangeCapitalizationTo = Case.Lowercase;
                 }
                 return new QCRuleEntry(entry, null);
             }

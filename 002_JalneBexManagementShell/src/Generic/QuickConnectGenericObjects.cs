@@ -239,7 +239,7 @@ namespace JalneBex.ManagementShell.Generic
                         if ((source as QcDeprovisionOperation).ModifyAttributesRequest != null)
                         { return ConvertQcAttribytes((source as QcDeprovisionOperation).ModifyAttributesRequest.Attributes).ToArray(); }
                         break;
-                    case QcOperationType.PasswordSync:
+                    case QcOperationType.PasswordSynchronization:
                         if ((source as QcPasswordSyncOperation).ModifyAttributesRequest != null)
                         { return ConvertQcAttribytes((source as QcPasswordSyncOperation).ModifyAttributesRequest.Attributes).ToArray(); }
                         break;

@@ -30,6 +30,10 @@ namespace JalneBex.ServiceModel.Internal
         const string linkedConnectionsPairIdAttributeName = "linkedConnectionsPairId";
         const string linkedTypesPairIdAttributeName = "linkedTypesPairId";
         const string runByScheduleAttributeName = "runBySchedule";
+        const string runPreSyncScriptAttributeName = "runPreSyncScript";
+        const string preSyncScriptAttributeName = "preSyncScript";
+        const string runPostSyncScriptAttributeName = "runPostSyncScript";
+        const string postSyncScriptAttributeName = "postSyncScript";
         const string useDeltaImportAttributeName = "useDeltaImport";
         const string explicitCookieAttributeName = "explicitCookie";
         const string mergeAttributeName = "merge";
@@ -63,6 +67,14 @@ namespace JalneBex.ServiceModel.Internal
         /// default.
         /// </summary>
         private bool runBySchedule = true;
+        /// <summary>
+        /// The scripts run before and after the step's synchronization; XML without them leaves
+        /// both off and empty.
+        /// </summary>
+        private bool runPreSyncScript;
+        private string preSyncScript = String.Empty;
+        private bool runPostSyncScript;
+        private string postSyncScript = String.Empty;
         private WorkflowStepExtensionHandlers extensionHandlers = new WorkflowStepExtensionHandlers();
         private readonly DeltaImportOptions sourceDeltaImportOptions = new DeltaImportOptions();
         private readonly DeltaImportOptions targetDeltaImportOptions = new DeltaImportOptions();
@@ -176,6 +188,30 @@ namespace JalneBex.ServiceModel.Internal
         {
             get { return runBySchedule; }
             set { runBySchedule = value; }
+        }
+
+        public bool RunPreSyncScript
+        {
+            get { return runPreSyncScript; }
+            set { runPreSyncScript = value; }
+        }
+
+        public string PreSyncScript
+        {
+            get { return preSyncScript; }
+            set { preSyncScript = value ?? String.Empty; }
+        }
+
+        public bool RunPostSyncScript
+        {
+            get { return runPostSyncScript; }
+            set { runPostSyncScript = value; }
+        }
+
+        public string PostSyncScript
+        {
+            get { return postSyncScript; }
+            set { postSyncScript = value ?? String.Empty; }
         }
 
         /// <summary>
@@ -378,6 +414,22 @@ namespace JalneBex.ServiceModel.Internal
                             {
                                 runBySchedule = reader.ReadContentAsBoolean();
                             }
+                            if (reader.MoveToAttribute(runPreSyncScriptAttributeName))
+                            {
+                                runPreSyncScript = reader.ReadContentAsBoolean();
+                            }
+                            if (reader.MoveToAttribute(preSyncScriptAttributeName))
+                            {
+                                preSyncScript = reader.ReadContentAsString();
+                            }
+                            if (reader.MoveToAttribute(runPostSyncScriptAttributeName))
+                            {
+                                runPostSyncScript = reader.ReadContentAsBoolean();
+                            }
+                            if (reader.MoveToAttribute(postSyncScriptAttributeName))
+                            {
+                                postSyncScript = reader.ReadContentAsString();
+                            }
 
                             break;
                     }
@@ -406,6 +458,10 @@ namespace JalneBex.ServiceModel.Internal
             writer.WriteAttributeString(linkedConnectionsPairIdAttributeName, linkedConnectionsPairId.ToString("B"));
             writer.WriteAttributeString(linkedTypesPairIdAttributeName, linkedTypesPairId.ToString("B"));
             writer.WriteAttributeString(runByScheduleAttributeName, XmlConvert.ToString(runBySchedule));
+            writer.WriteAttributeString(runPreSyncScriptAttributeName, XmlConvert.ToString(runPreSyncScript));
+            writer.WriteAttributeString(preSyncScriptAttributeName, preSyncScript);
+            writer.WriteAttributeString(runPostSyncScriptAttributeName, XmlConvert.ToString(runPostSyncScript));
+            writer.WriteAttributeString(postSyncScriptAttributeName, postSyncScript);
 
             // The handlers element is written only when handlers exist. The reader treats its
             // absence as no handlers.

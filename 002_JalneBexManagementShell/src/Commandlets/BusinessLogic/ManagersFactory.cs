@@ -33,7 +33,7 @@ namespace JalneBex.ManagementShell.Commandlets.BusinessLogic
                     service = new ServiceModel.QcService(parameters.ServerName, (int)parameters.Port);
                     // Reading ServiceId here means any exception it throws comes out of this
                     // method, before a ConnectionEntry is returned.
-                    int id = service.ServiceId;
+                    var id = service.ServiceId;
                     // The entry receives the impersonator together with the service, so both are
                     // handed back to the caller.
                     return new ConnectionEntry(service, impersonator);
@@ -46,7 +46,7 @@ namespace JalneBex.ManagementShell.Commandlets.BusinessLogic
                     ConnectionParameters.ToPlainString(parameters.Password));
                     // With no port given, the constructor that takes only the server name is used.
                     service = new ServiceModel.QcService(parameters.ServerName);
-                    int id = service.ServiceId;
+                    var id = service.ServiceId;
                     return new ConnectionEntry(service, impersonator);
                 }
             }
@@ -55,13 +55,13 @@ namespace JalneBex.ManagementShell.Commandlets.BusinessLogic
                 if (parameters.Port != null)
                 {
                     service = new ServiceModel.QcService(parameters.ServerName, (int)parameters.Port);
-                    int id = service.ServiceId;
+                    var id = service.ServiceId;
                     return new ConnectionEntry(service);
                 }
                 else
                 {
                     service = new ServiceModel.QcService(parameters.ServerName);
-                    int id = service.ServiceId;
+                    var id = service.ServiceId;
                     return new ConnectionEntry(service);
                 }
             }

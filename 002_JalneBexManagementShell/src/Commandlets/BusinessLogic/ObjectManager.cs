@@ -102,7 +102,7 @@ namespace JalneBex.ManagementShell.Commandlets.BusinessLogic
                     // that only has cn='a' still matches.
                     foreach (SystemEntry item in entries.Where(x => x.Attributes.Any(y => filter.ContainsKey(y.Name) ? y.Values.Contains(filter[y.Name].ToString()) : false)))
                     {
-                        yield return new QCObject(con, item);
+                        yield return new QCObject(item, con);
                     }
                 }
             }
@@ -123,7 +123,7 @@ namespace JalneBex.ManagementShell.Commandlets.BusinessLogic
 
                     foreach (SystemEntry item in entries)
                     {
-                        yield return new QCObject(con, item);
+                        yield return new QCObject(item, con);
                     }
                 }
             }

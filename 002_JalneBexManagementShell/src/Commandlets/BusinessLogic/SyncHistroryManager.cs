@@ -81,7 +81,7 @@ namespace JalneBex.ManagementShell.Commandlets.BusinessLogic
                 // the name filter below is not applied to it. Details are fetched for every step
                 // visited before the match.
                 var nx = Parametes.GetLong(ParameterId.StepRunId, -1L);
-                foreach (var x in svm.GetWorkflowRunSummaries())
+                foreach (var x in svm.GetWorkflowRunSummaries(new QcWorkflowSyncHistoryQueryFilter()))
                 {
                     foreach (var wfr in svm.GetWorkflowStepRunSummaries(x))
                     {
@@ -106,7 +106,7 @@ namespace JalneBex.ManagementShell.Commandlets.BusinessLogic
                     last = (int)Parametes.GetLong(ParameterId.Last, 0L);
                 }
 
-                foreach (var x in svm.GetWorkflowRunSummaries().Take(last).ToList())
+                foreach (var x in svm.GetWorkflowRunSummaries(new QcWorkflowSyncHistoryQueryFilter()).Take(last).ToList())
                 {
                     foreach (var wfr in svm.GetWorkflowStepRunSummaries(x))
                     {
@@ -150,7 +150,7 @@ namespace JalneBex.ManagementShell.Commandlets.BusinessLogic
             else
             {
                 var svm = Service.CreateSyncHistoryManager();
-                foreach (var x in svm.GetWorkflowRunSummaries())
+                foreach (var x in svm.GetWorkflowRunSummaries(new QcWorkflowSyncHistoryQueryFilter()))
                 {
                     l.Add(new QCSyncHistoryWorkflow(x));
                 }
