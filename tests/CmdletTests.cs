@@ -1,0 +1,174 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Management.Automation;
+using System.Management.Automation.Runspaces;
+using System.Reflection;
+using System.Security;
+using JalneBex.ManagementShell.Interfaces;
+using JalneBex.ManagementShell.QCServiceClient;
+using JalneBex.ManagementShell.QCServiceClient.Converters;
+using JalneBex.ServiceModelPublic;
+using JalneBex.UnifiedConnectorModel;
+using Xunit;
+
+namespace JalneBex.Tests
+{
+    /// <summary>
+    /// Connection parameters as Connect-QCService saves them for the cmdlets of the service model.
+    /// </summary>
+    public class TestConnectionParameters : IConnectionParameters
+    {
+        public string ServerName { get; set; }
+        public int? Port { get; set; }
+        public string User => null;
+        public string Domain => null;
+        public SecureString Password => null;
+    }
+
+    /// <summary>
+    /// Runs the shell's commands as a user does: a runspace that imports the built module, with
+    /// both kinds of saved connection pointing at localhost on a port where nothing listens.
+    /// </summary>
+    public class CmdletTests
+    {
+        private static readonly string ModulePath = Path.Combine(AppContext.BaseDirectory, "JalneBex.ManagementShell.SnapIn.dll");
+        private readonly int port = ClosedPort.Find();
+
+        private string Endpoint(string service) => $"net.tcp://localhost:{port}/JalneBex.Server/{service}";
+
+        private (Collection<PSObject> Output, List<string> Errors, List<string> Warnings, PowerShell Shell) Run(string script, bool connected = true)
+        {
+            var state = InitialSessionState.CreateDefault2();
+            state.ImportPSModule(new[] { ModulePath });
+            var shell = PowerShell.Create(state);
+            if (connected)
+            {
+                var parameters = new ConnectionParameters("localhost", port, null, null, null, "DefaultConnection");
+                var connection = (QCServiceConnection)typeof(QCServiceConnection)
+                    .GetConstructors(BindingFlags.NonPublic | BindingFlags.Instance)[0].Invoke(new object[] { parameters });
+                shell.Runspace.SessionStateProxy.SetVariable("DefaultConnection", connection);
+                shell.Runspace.SessionStateProxy.SetVariable("DefaultQCConnection", new TestConnectionParameters { ServerName = "localhost", Port = port });
+            }
+            shell.Runspace.SessionStateProxy.SetVariable("object", new ConverterForQCObjects().Convert(new QCObjectEntry { ConnectionName = "AD", ObjectEntry = new SystemEntry { Name = "Ann" } }));
+            shell.Runspace.SessionStateProxy.SetVariable("category", new ConverterForSyncHistoryObjects().Convert(new QCSyncHistoryStepCounter { Name = QCCounterNames.UpdatedObj }));
+            shell.AddScript(script);
+            var errors = new List<string>();
+            Collection<PSObject> output = new Collection<PSObject>();
+            try
+            {
+                output = shell.Invoke();
+            }
+            catch (RuntimeException ex)
+            {
+                errors.Add(ex.Message);
+            }
+            errors.AddRange(shell.Streams.Error.Select(e => e.Exception.Message));
+            return (output, errors, shell.Streams.Warning.Select(w => w.Message).ToList(), shell);
+        }
+
+        private void AssertReaches(string script, string service)
+        {
+            var result = Run(script);
+            Assert.Empty(result.Output);
+            Assert.Contains(result.Errors, e => e.Contains(Endpoint(service)));
+        }
+
+        [Fact]
+        public void ModuleExportsThePublicCmdlets()
+        {
+            var names = Run("(Get-Command -Module JalneBex.ManagementShell.SnapIn).Name", false).Output.Select(o => o.ToString());
+            Assert.Equal(new[]
+            {
+                "Connect-QCService", "Export-QCWorkflow", "Get-QCMappedObjects", "Get-QCObject", "Get-QCSyncHistoryDetails",
+                "Get-QCSyncHistoryObjectCategory", "Get-QCSyncHistoryStep", "Get-QCSyncHistorySummaryRun", "Get-QCSyncHistorySummaryStep",
+                "Get-QCSyncHistoryWorkflow", "Get-QCWorkflow", "Get-QCWorkflowStatus", "Import-QCWorkflow", "Set-QCObjectPassword",
+                "Start-QCObjectMap", "Start-QCObjectUnmap", "Start-QCWorkflow",
+            }, names.OrderBy(n => n, StringComparer.Ordinal));
+        }
+
+        [Fact]
+        public void ConnectWarnsAndSavesNoConnection()
+        {
+            var result = Run($"Connect-QCService -Server localhost -Port {port}; Get-Variable DefaultQCConnection -ErrorAction SilentlyContinue", false);
+            Assert.Empty(result.Output);
+            Assert.Contains(Endpoint("QCSyncHistoryReaderService"), Assert.Single(result.Warnings));
+        }
+
+        [Fact]
+        public void GetWorkflowReachesTheServiceAndRefusesBothIdAndName()
+        {
+            AssertReaches("Get-QCWorkflow", "QcServiceConfiguration");
+            Assert.Contains("Parameter set cannot be resolved", Run("Get-QCWorkflow -Id wf -Name wf").Errors.Single());
+        }
+
+        [Fact]
+        public void StartWorkflowReachesTheServiceAndRefusesAnEmptyName()
+        {
+            AssertReaches("Start-QCWorkflow -Name wf", "QcServiceConfiguration");
+            Assert.Contains("null or empty", Run("Start-QCWorkflow -Name ''").Errors.Single());
+        }
+
+        [Fact]
+        public void GetWorkflowStatusReachesTheService()
+        {
+            AssertReaches("Get-QCWorkflowStatus -Name wf", "QcServiceConfiguration");
+        }
+
+        [Fact]
+        public void SyncHistorySummariesReachTheReader()
+        {
+            AssertReaches("Get-QCSyncHistorySummaryRun -RunId 1", "QCSyncHistoryReaderService");
+            AssertReaches("Get-QCSyncHistorySummaryStep -RunId 1", "QCSyncHistoryReaderService");
+        }
+
+        [Fact]
+        public void ObjectCategoriesAndDetailsReachTheReader()
+        {
+            AssertReaches("Get-QCSyncHistoryObjectCategory -RunId 1", "QCSyncHistoryReaderService");
+            AssertReaches("Get-QCSyncHistoryDetails -ObjectCategory $category", "QCSyncHistoryReaderService");
+        }
+
+        [Fact]
+        public void SyncHistoryStepReachesTheServiceAndRefusesCountWithARunId()
+        {
+            AssertReaches("Get-QCSyncHistoryStep", "QcServiceConfiguration");
+            Assert.Contains("Parameter set cannot be resolved", Run("Get-QCSyncHistoryStep -WorkflowRunId 5 -Count 3").Errors.Single());
+        }
+
+        [Fact]
+        public void SyncHistoryWorkflowReachesTheService()
+        {
+            AssertReaches("Get-QCSyncHistoryWorkflow -Workflow wf", "QcServiceConfiguration");
+        }
+
+        [Fact]
+        public void ObjectsAndMappedObjectsReachTheObjectsReader()
+        {
+            AssertReaches("Get-QCObject -Connection AD -ObjectType user", "QCObjectsReaderService");
+            AssertReaches("Get-QCMappedObjects -QCObject $object", "QCObjectsReaderService");
+        }
+
+        [Fact]
+        public void MapAndUnmapReachTheObjectsReader()
+        {
+            AssertReaches("Start-QCObjectMap $object $object", "QCObjectsReaderService");
+            AssertReaches("Start-QCObjectUnmap $object $object", "QCObjectsReaderService");
+        }
+
+        [Fact]
+        public void SetPasswordReachesThePasswordService()
+        {
+            AssertReaches("Set-QCObjectPassword $object -Reset -NewPassword (ConvertTo-SecureString 'pw' -AsPlainText -Force)", "QCPasswordSyncService");
+        }
+
+        [Fact]
+        public void ExportAndImportReachTheService()
+        {
+            AssertReaches("Export-QCWorkflow -Id wf -Path wf.xml", "QcServiceConfiguration");
+            AssertReaches("Import-QCWorkflow -Path wf.xml", "QcServiceConfiguration");
+        }
+    }
+}
