@@ -47,6 +47,22 @@ namespace JalneBex.Tests
         }
 
         [Fact]
+        public void ProvisionSettingsKeepAccountFlagsAndRules()
+        {
+            var settings = SyncSettingsFactory.CreateProvisionSyncSettings();
+            settings.AsProvisionSyncSettings.AccountControl.AccountIsDisabled = true;
+            settings.AsProvisionSyncSettings.AccountControl.PasswordNeverExpires = true;
+            settings.AsProvisionSyncSettings.InitialPopulationRules.Add(new AttributeGenerationRule(ValueGenerationRule.CreateAttributeValueRule(), "cn"));
+
+            var copy = settings.Clone().AsProvisionSyncSettings;
+
+            Assert.Equal((true, false, false, true), (copy.AccountControl.AccountIsDisabled, copy.AccountControl.CannotChangePassword,
+                copy.AccountControl.ChangePasswordAtNextLogon, copy.AccountControl.PasswordNeverExpires));
+            Assert.Equal("cn", copy.InitialPopulationRules.Single().TargetAttributeName);
+            Assert.Throws<ArgumentNullException>(() => copy.InitialPopulationRules.Add(null));
+        }
+
+        [Fact]
         public void RequestsRoundTripThroughTheirEnvelope()
         {
             var provision = RequestFactory.CreateProvisionRequest();
