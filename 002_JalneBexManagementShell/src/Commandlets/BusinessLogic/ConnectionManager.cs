@@ -62,7 +62,7 @@ namespace JalneBex.ManagementShell.Commandlets.BusinessLogic
             {
                 foreach (object item in AsItems(identity.Value))
                 {
-                    AddToList(ref result, Find(item), (x, y) => x.Id == y.Id);
+                    AddToList(ref result, Find(item, Service), (x, y) => x.Id == y.Id);
                 }
             }
             ParameterValue connector = Parametes.Get(ParameterId.ConnectorSingle);
@@ -129,18 +129,22 @@ namespace JalneBex.ManagementShell.Commandlets.BusinessLogic
             }
         }
 
-        private QCConnection Find(object item)
+        /// <summary>
+        /// The connection that a cmdlet argument names: a connection (read again), a Guid, or a
+        /// name or Guid as text; null when the service has none.
+        /// </summary>
+        internal static QCConnection Find(object item, QcService service)
         {
             if (item is QCConnection)
             {
-                return GetConnection((item as QCConnection).Id, Service);
+                return GetConnection((item as QCConnection).Id, service);
             }
             if (item is Guid)
             {
-                return GetConnection((Guid)item, Service);
+                return GetConnection((Guid)item, service);
             }
             Guid guid;
-            return Guid.TryParse(item.ToString(), out guid) ? GetConnection(guid, Service) : GetConnection(item.ToString(), Service);
+            return Guid.TryParse(item.ToString(), out guid) ? GetConnection(guid, service) : GetConnection(item.ToString(), service);
         }
 
         /// <summary>

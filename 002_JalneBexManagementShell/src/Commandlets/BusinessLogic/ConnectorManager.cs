@@ -40,14 +40,7 @@ namespace JalneBex.ManagementShell.Commandlets.BusinessLogic
                 var connectorIds = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
                 foreach (object item in ConnectionManager.AsItems(identity.Value))
                 {
-                    QCConnection connection = item as QCConnection;
-                    if (connection == null)
-                    {
-                        Guid guid;
-                        connection = Guid.TryParse(item.ToString(), out guid)
-                            ? ConnectionManager.GetConnection(guid, Service)
-                            : ConnectionManager.GetConnection(item.ToString(), Service);
-                    }
+                    QCConnection connection = item as QCConnection ?? ConnectionManager.Find(item, Service);
                     if (connection != null)
                     {
                         connectorIds.Add(connection.Connector);
