@@ -107,7 +107,7 @@ namespace JalneBex.Tests
         [Fact]
         public void StartWorkflowReachesTheServiceAndRefusesAnEmptyName()
         {
-            AssertReaches("Start-QCWorkflow -Name wf", "QcServiceConfiguration");
+            AssertReaches("Start-QCWorkflow -Id 6f1c2a3b-0d4e-4f5a-8b9c-0a1b2c3d4e5f", "QcServiceConfiguration");
             Assert.Contains("null or empty", Run("Start-QCWorkflow -Name ''").Errors.Single());
         }
 

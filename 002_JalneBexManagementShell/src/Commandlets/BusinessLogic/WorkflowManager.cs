@@ -266,8 +266,7 @@ namespace JalneBex.ManagementShell.Commandlets.BusinessLogic
 
         public Int64 StartWorkflow()
         {
-            // Only a string Workflow parameter is looked up here, unlike GetWorkflow().
-            QCWorkflow w = GetWorkflow(Parametes.Get<string>(ParameterId.Workflow));
+            QCWorkflow w = GetWorkflow();
 
             if (w != null)
             {
@@ -280,7 +279,9 @@ namespace JalneBex.ManagementShell.Commandlets.BusinessLogic
         {
             QcSyncHistoryManager mgr = Service.CreateSyncHistoryManager();
             QcWorkflowSyncHistoryQueryFilter filter = new QcWorkflowSyncHistoryQueryFilter();
-            filter.WorkflowNameFilter = Parametes.Get<string>(ParameterId.Workflow);
+            // A name is used as given; a Guid or a workflow is resolved to its workflow's name.
+            filter.WorkflowNameFilter = Parametes.Get<string>(ParameterId.Workflow) ?? GetWorkflow()?.Name;
+            if (filter.WorkflowNameFilter == null) return "Unknown";
             // Only the first run summary returned by the filter is examined.
             var result = mgr.GetWorkflowRunSummaries(filter).FirstOrDefault();
             if (result == null) return "Unknown";
