@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Security;
 using System.ServiceModel;
+using System.ServiceModel.Description;
+using System.IO;
 using JalneBex.ManagementShell.QCServiceClient;
 using JalneBex.ManagementShell.QCServiceClient.Converters;
 using JalneBex.ManagementShell.QCServiceClient.Filters;
@@ -91,6 +93,23 @@ namespace JalneBex.Tests
                 CounterName = QCCounterNames.UpdatedObj,
             });
             Assert.Equal(("user", null, "Update", "Updated objects"), (record.SrcObjectType, record.TgtObjectType, record.RequestType, record.ObjectCategoryDescription));
+        }
+
+        [Fact]
+        public void AnObjectWithAnEncryptedAttributeCrossesTheObjectReadersContract()
+        {
+            var operation = ContractDescription.GetContract(typeof(IQCObjectsReaderService)).Operations.Find("GetObjectsPage");
+            var serializer = ((DataContractSerializerOperationBehavior)operation.OperationBehaviors[typeof(DataContractSerializerOperationBehavior)])
+                .CreateSerializer(typeof(QCObjectEntry), "entry", "ns", operation.KnownTypes);
+            var entry = new QCObjectEntry { ConnectionName = "AD", ObjectEntry = new SystemEntry { Name = "Ann" } };
+            entry.ObjectEntry.Attributes.Add(new QcAttribute("pwd", QcAttributeType.Binary, new[] { new byte[] { 1, 2 } }, true, true));
+
+            var stream = new MemoryStream();
+            serializer.WriteObject(stream, entry);
+            stream.Position = 0;
+            var attribute = ((QCObjectEntry)serializer.ReadObject(stream)).ObjectEntry.Attributes.Single();
+
+            Assert.Equal(new byte[] { 1, 2 }, attribute.EncryptedValues.Single());
         }
 
         [Fact]

@@ -3,6 +3,7 @@ namespace JalneBex.UnifiedConnectorModel
     using System.Collections;
     using System.Collections.Generic;
     using System.Linq;
+    using System.Runtime.Serialization;
 
     /// <summary>
     /// A named attribute with its values. An encrypted attribute holds its values as byte arrays,
@@ -49,8 +50,9 @@ namespace JalneBex.UnifiedConnectorModel
         }
 
         /// <summary>
-        /// Null unless the attribute is encrypted.
+        /// Null unless the attribute is encrypted. Computed from Values, so it is not serialized.
         /// </summary>
+        [IgnoreDataMember]
         public byte[][] EncryptedValues
         {
             get { return Encrypted ? values.Cast<byte[]>().ToArray() : null; }
