@@ -5,29 +5,15 @@ using System.IO;
 using System.Linq;
 using System.Management.Automation;
 using System.Management.Automation.Runspaces;
-using System.Reflection;
-using System.Security;
-using JalneBex.ManagementShell.Interfaces;
 using JalneBex.ManagementShell.QCServiceClient;
 using JalneBex.ManagementShell.QCServiceClient.Converters;
 using JalneBex.ServiceModelPublic;
 using JalneBex.UnifiedConnectorModel;
 using Xunit;
+using ShellConnectionParameters = JalneBex.ManagementShell.Commandlets.BusinessLogic.ConnectionParameters;
 
 namespace JalneBex.Tests
 {
-    /// <summary>
-    /// Connection parameters as Connect-QCService saves them for the cmdlets of the service model.
-    /// </summary>
-    public class TestConnectionParameters : IConnectionParameters
-    {
-        public string ServerName { get; set; }
-        public int? Port { get; set; }
-        public string User => null;
-        public string Domain => null;
-        public SecureString Password => null;
-    }
-
     /// <summary>
     /// Runs the shell's commands as a user does: a runspace that imports the built module, with
     /// both kinds of saved connection pointing at localhost on a port where nothing listens.
@@ -46,11 +32,10 @@ namespace JalneBex.Tests
             var shell = PowerShell.Create(state);
             if (connected)
             {
+                // The two connections that Connect-QCService saves once it reaches the server.
                 var parameters = new ConnectionParameters("localhost", port, null, null, null, "DefaultConnection");
-                var connection = (QCServiceConnection)typeof(QCServiceConnection)
-                    .GetConstructors(BindingFlags.NonPublic | BindingFlags.Instance)[0].Invoke(new object[] { parameters });
-                shell.Runspace.SessionStateProxy.SetVariable("DefaultConnection", connection);
-                shell.Runspace.SessionStateProxy.SetVariable("DefaultQCConnection", new TestConnectionParameters { ServerName = "localhost", Port = port });
+                shell.Runspace.SessionStateProxy.SetVariable("DefaultConnection", new QCServiceConnection(parameters));
+                shell.Runspace.SessionStateProxy.SetVariable("DefaultQCConnection", new ShellConnectionParameters("localhost", port, null, null));
             }
             shell.Runspace.SessionStateProxy.SetVariable("object", new ConverterForQCObjects().Convert(new QCObjectEntry { ConnectionName = "AD", ObjectEntry = new SystemEntry { Name = "Ann" } }));
             shell.Runspace.SessionStateProxy.SetVariable("category", new ConverterForSyncHistoryObjects().Convert(new QCSyncHistoryStepCounter { Name = QCCounterNames.UpdatedObj }));

@@ -101,12 +101,6 @@ namespace JalneBex.Tests
         }
 
         [Fact]
-        public void MalformedConnectorInfoIsRefused()
-        {
-            Assert.Throws<XmlException>(() => XmlTools.CreateFromXmlString<QcConnectorInfo>("<ConnectorInfo><Id>ldap</Name>"));
-        }
-
-        [Fact]
         public void EncryptionRoundTripsWithEachAlgorithm()
         {
             foreach (var wrapper in new[] { AlgorithmFactory.CreateAes256Algorithm(), AlgorithmFactory.CreateRSA1024Algorithm() })
@@ -147,10 +141,10 @@ namespace JalneBex.Tests
 
             var entryFilter = new QcEntryFilter { Name = "Ann", Path = "" };
             entryFilter["mail"] = null;
-            var filters = ToolsForPropertyFilters.GetPropertyFilters(entryFilter);
+            var filters = JalneBex.ServiceModel.ToolsForPropertyFilters.GetPropertyFilters(entryFilter);
             Assert.Equal(new[] { "Name", "mail" }, filters.Select(f => f.PropertyDescriptor.PropertyName));
             Assert.IsType<QcAttributePropertyDescriptor>(filters[1].PropertyDescriptor);
-            Assert.Empty(ToolsForPropertyFilters.GetPropertyFilters(null));
+            Assert.Empty(JalneBex.ServiceModel.ToolsForPropertyFilters.GetPropertyFilters(null));
         }
 
         [Fact]

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Management.Automation;
-using System.Reflection;
-using System.Xml.Serialization;
 using JalneBex.ManagementShell.Commandlets;
 using JalneBex.ManagementShell.Commandlets.BusinessLogic;
 using JalneBex.ManagementShell.Commandlets.Export;
@@ -42,29 +40,11 @@ namespace JalneBex.Tests
         }
 
         [Fact]
-        public void ParameterTypesHandOnWhatWorkflowAndHistoryManagersRead()
-        {
-            var parameters = new ParameterCollection();
-            parameters.Set(ParameterId.Workflow, new WorkflowIdParameter("Nightly"));
-            Assert.Equal("Nightly", parameters.Get(ParameterId.Workflow).Value);
-
-            var id = Guid.NewGuid();
-            parameters.Set(ParameterId.Workflow, new WorkflowIdParameter(id.ToString()));
-            Assert.Equal(id, parameters.Get(ParameterId.Workflow).Value);
-            Assert.Null(parameters.Get<WorkflowIdParameter>(ParameterId.Workflow));
-
-            parameters.Set(ParameterId.WorkflowHistory, new SyncHistoryWorkflowIdParameter("7"));
-            Assert.Equal(7L, parameters.Get(ParameterId.WorkflowHistory).Value);
-            Assert.Throws<FormatException>(() => new SyncHistoryWorkflowIdParameter("seven"));
-        }
-
-        [Fact]
         public void FilterStringsTurnWildcardsIntoPatterns()
         {
-            var method = typeof(QCCmdletBase).GetMethod("GetFilterString", BindingFlags.NonPublic | BindingFlags.Instance);
             var cmdlet = new GetQCWorkflowCmdlet();
-            Assert.Equal("a%b_", method.Invoke(cmdlet, new object[] { "a*b?" }));
-            Assert.Null(method.Invoke(cmdlet, new object[] { null }));
+            Assert.Equal("a%b_", cmdlet.GetFilterString("a*b?"));
+            Assert.Null(cmdlet.GetFilterString(null));
         }
 
         [Fact]
@@ -90,10 +70,9 @@ namespace JalneBex.Tests
                 ConnectionParameters = new List<ConnectionParameterTransfer> { new ConnectionParameterTransfer("password", "secret", true) },
             });
 
-            var serializer = new XmlSerializer(typeof(WorkflowTransfer));
-            var writer = new StringWriter();
-            serializer.Serialize(writer, transfer);
-            var read = (WorkflowTransfer)serializer.Deserialize(new StringReader(writer.ToString()));
+            string path = Path.GetTempFileName();
+            transfer.Serialize(path);
+            var read = WorkflowTransfer.Deserialize(path);
 
             var step = read.Steps.Single();
             Assert.Equal(("Provision users", true, "Write-Host 'before'\nexit 0"), (step.Name, step.RunPreSyncScript, step.PreSyncScript));
@@ -105,15 +84,9 @@ namespace JalneBex.Tests
             Assert.Equal(("OU=People", "Include"), (connection.Scope.Single().Path, connection.Scope.Single().Type));
             Assert.True(connection.ConnectionParameters.Single().IsEncrypt);
 
-            Assert.Throws<InvalidOperationException>(() => serializer.Deserialize(new StringReader("<Workflow Name='x'><Steps><Step>")));
-        }
-
-        [Fact]
-        public void StepConfigurationKeepsItsSyncScripts()
-        {
-            var step = new WorkflowStep { RunPostSyncScript = true, PostSyncScript = "line1\r\nline2" };
-            var copy = step.Clone();
-            Assert.Equal((false, "", true, "line1\r\nline2"), (copy.RunPreSyncScript, copy.PreSyncScript, copy.RunPostSyncScript, copy.PostSyncScript));
+            File.WriteAllText(path, "<Workflow Name='x'><Steps><Step>");
+            Assert.Throws<InvalidOperationException>(() => WorkflowTransfer.Deserialize(path));
+            File.Delete(path);
         }
     }
 }

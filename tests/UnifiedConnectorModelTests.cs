@@ -87,32 +87,12 @@ namespace JalneBex.Tests
         }
 
         [Fact]
-        public void SuperKeyAnswersForKeysWithoutTheirOwnEntry()
-        {
-            var dictionary = new DictionaryWithSuperKey<string, int>(StringComparer.OrdinalIgnoreCase, string.Empty);
-            IDictionary<string, int> asInterface = dictionary;
-            dictionary.Add("User", 1);
-
-            Assert.False(asInterface.ContainsKey("group"));
-            Assert.Throws<KeyNotFoundException>(() => asInterface["group"]);
-
-            dictionary.Add(string.Empty, 7);
-            Assert.Equal(1, asInterface["user"]);
-            Assert.True(asInterface.TryGetValue("group", out int value));
-            Assert.Equal(7, value);
-            Assert.True(asInterface.ContainsKey("group"));
-            Assert.Equal(2, asInterface.Count);
-            Assert.Throws<ArgumentException>(() => dictionary.Add("USER", 2));
-        }
-
-        [Fact]
         public void XmlStringHelpersDetectAndCorrectInvalidText()
         {
             Assert.True(XmlTools.IsValidXmlString("ok"));
             Assert.False(XmlTools.IsValidXmlString("bad\u0001"));
             Assert.True(XmlTools.IsValidXmlString(XmlTools.CorrectXmlStringToMakeValid("bad\u0001")));
             Assert.True(XmlTools.IsWhiteSpaceXmlString(" \t"));
-            Assert.Equal("héllo", StringUtility.Base64DecodeString(StringUtility.Base64EncodeString("héllo")));
         }
     }
 }

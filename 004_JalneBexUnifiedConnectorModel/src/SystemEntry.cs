@@ -53,15 +53,10 @@ namespace JalneBex.UnifiedConnectorModel
     }
 
     /// <summary>
-    /// What an import reads: the object type, the attributes to load and the scope.
+    /// What IConnector.Import is handed for one import.
     /// </summary>
     public class ImportContext
     {
-        public string ObjectType { get; set; }
-
-        public QcAttributeNameCollection AttributesToLoad { get; set; }
-
-        public IList<ScopeEntry> Scope { get; set; }
     }
 
     /// <summary>

@@ -18,11 +18,6 @@ namespace JalneBex.UnifiedConnectorModel.Internal
             this.superKey = superKey;
         }
 
-        public TKey SuperKey
-        {
-            get { return superKey; }
-        }
-
         public new TValue this[TKey key]
         {
             get
