@@ -15,12 +15,14 @@ namespace JalneBex.ManagementShell.QCServiceClient.Cert
         {
             var certificateChain = new X509Chain();
             certificateChain.ChainPolicy.RevocationMode = X509RevocationMode.NoCheck;
+            certificateChain.ChainPolicy.VerificationFlags = X509VerificationFlags.AllowUnknownCertificateAuthority;
 
             var caCertificate = CertificateFactory.CreateCASertificate();
             certificateChain.ChainPolicy.ExtraStore.Add(caCertificate);
-            // The result of Build is not checked, so an untrusted root does not fail here; only
-            // the thumbprint test below decides.
-            certificateChain.Build(certificate);
+            // An untrusted root does not fail here, since the thumbprint test below decides the
+            // authority; any other chain error, such as expiry or a bad signature, fails here.
+            if (!certificateChain.Build(certificate))
+                throw new SecurityTokenValidationException("Certificate was not issued by a trusted issuer");
             // At least two elements means the certificate did not end its own chain. The last
             // element must be the bundled authority, compared by thumbprint without regard to
             // case.
