@@ -65,8 +65,8 @@ namespace JalneBex.ManagementShell.Commandlets.BusinessLogic
         }
 
         /// <summary>
-        /// Searches every connection from the service. The Connection parameter is resolved but
-        /// does not narrow the search.
+        /// Searches every connection from the service, or only the one named by the Connection
+        /// parameter when it resolves.
         /// </summary>
         public IEnumerable<QCObject> GetObjects()
         {
@@ -80,6 +80,10 @@ namespace JalneBex.ManagementShell.Commandlets.BusinessLogic
                 connections = QCConnection.GetConnectionList(Service.GetConnections()).ToArray();
             }
             catch { }
+            if (conObject != null)
+            {
+                connections = new QCConnection[] { conObject };
+            }
 
             if (!Parametes.Get(ParameterId.Filter).IsEmpty)
             {
