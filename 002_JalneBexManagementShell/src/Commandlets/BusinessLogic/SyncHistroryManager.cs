@@ -145,7 +145,7 @@ namespace JalneBex.ManagementShell.Commandlets.BusinessLogic
             }
             else if (!Parametes.Get(ParameterId.Workflow).IsEmpty)
             { 
-                l = GetSyncHistoryWorkflows(Parametes.Get(ParameterId.Workflow).Value);
+                l = GetSyncHistoryWorkflows(Parametes.Get(ParameterId.Workflow).Value) ?? new List<QCSyncHistoryWorkflow>();
             }
             else
             {
