@@ -180,7 +180,7 @@ namespace JalneBex.ManagementShell.Commandlets.Export
         /// <returns>List with objectGUIDS</returns>
         public static List<string> ExportContainers(QcConnection qcConnection, ContainerNodeCollection containers)
         {
-            if (containers != null || qcConnection != null)
+            if (containers != null && qcConnection != null)
             {
                 List<string> containerIds = new List<string>();
                 foreach (ContainerNode container in containers)
@@ -571,6 +571,8 @@ namespace JalneBex.ManagementShell.Commandlets.Export
 
                         if (!result)
                         {
+                            UpdateSteps(connectionTransfer.ConnectionID, connection.Id.ToString());
+                            connectionTransfer.ConnectionID = connection.Id.ToString();
                             continue;
                         }
                     }
@@ -740,7 +742,7 @@ namespace JalneBex.ManagementShell.Commandlets.Export
                 File.AppendAllText(logPath, message);
             }
 
-            File.AppendAllText(Path.Combine(Path.GetDirectoryName(Directory.GetCurrentDirectory()), "Log.log"), message);
+            File.AppendAllText(Path.Combine(Path.GetDirectoryName(Directory.GetCurrentDirectory()) ?? Directory.GetCurrentDirectory(), "Log.log"), message);
         }
 
         private void WriteLogForScope(ConnectionTransfer connection)
