@@ -161,13 +161,13 @@ namespace JalneBex.ManagementShell.Generic
                     {
                         case QcOperationType.Provision:
                             if ((source as QcProvisionOperation).CreateRequest != null)
-                            { return ConvertQcAttribytes((source as QcProvisionOperation).CreateRequest.Attributes).ToArray(); }
+                            { return ConvertQcAttribytes((source as QcProvisionOperation).CreateRequest.Attributes)?.ToArray(); }
                             break;
                     }
 
                     return null;
                 }
-                return ConvertQcAttribytes(targetEntry.Attributes).ToArray();
+                return ConvertQcAttribytes(targetEntry.Attributes)?.ToArray();
                 
             }
         }
@@ -233,15 +233,15 @@ namespace JalneBex.ManagementShell.Generic
                 {
                     case QcOperationType.Update:
                         if ((source as QcUpdateOperation).ModifyAttributesRequest != null)
-                        { return ConvertQcAttribytes((source as QcUpdateOperation).ModifyAttributesRequest.Attributes).ToArray(); }
+                        { return ConvertQcAttribytes((source as QcUpdateOperation).ModifyAttributesRequest.Attributes)?.ToArray(); }
                         break;
                     case QcOperationType.Deprovision:
                         if ((source as QcDeprovisionOperation).ModifyAttributesRequest != null)
-                        { return ConvertQcAttribytes((source as QcDeprovisionOperation).ModifyAttributesRequest.Attributes).ToArray(); }
+                        { return ConvertQcAttribytes((source as QcDeprovisionOperation).ModifyAttributesRequest.Attributes)?.ToArray(); }
                         break;
                     case QcOperationType.PasswordSynchronization:
                         if ((source as QcPasswordSyncOperation).ModifyAttributesRequest != null)
-                        { return ConvertQcAttribytes((source as QcPasswordSyncOperation).ModifyAttributesRequest.Attributes).ToArray(); }
+                        { return ConvertQcAttribytes((source as QcPasswordSyncOperation).ModifyAttributesRequest.Attributes)?.ToArray(); }
                         break;
                 }
 
