@@ -190,6 +190,10 @@ namespace JalneBex.ServiceModel
                                             case explicitlyExcludeTag:
                                                 FillGuids(reader, explicitlyExcludeAnchors);
                                                 break;
+
+                                            default:
+                                                reader.Skip();
+                                                break;
                                         }
                                     }
                                 }
