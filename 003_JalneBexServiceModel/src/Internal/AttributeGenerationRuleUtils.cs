@@ -99,8 +99,7 @@ namespace JalneBex.ServiceModel.Internal
 
         public static QC.AttributeGenerationRuleCollection WhereTargetObjectRuleEquals(this QC.AttributeGenerationRuleCollection source, QC.ObjectRule targetObjectRule)
         {
-            // Rules with no target object rule are excluded, even when the argument is null,
-            // because the comparer would dereference a null rule.
+            // Rules with no target object rule are excluded, even when the argument is null.
             return new QC.AttributeGenerationRuleCollection(source.Where(rule => rule.TargetObjectRule != null && ObjectRuleComparer.Instance.Equals(rule.TargetObjectRule, targetObjectRule)));
         }
 
@@ -162,6 +161,9 @@ namespace JalneBex.ServiceModel.Internal
         {
             if (ReferenceEquals(x, y))
                 return true;
+
+            if (ReferenceEquals(x, null) || ReferenceEquals(y, null))
+                return false;
 
             if (x.RuleType != y.RuleType)
                 return false;
