@@ -17,7 +17,8 @@ namespace JalneBex.ServiceModel.Internal.Cert
             chain.ChainPolicy.RevocationMode = X509RevocationMode.NoCheck;
             var caCertificate = CertificateFactory.CreateCASertificate();
             chain.ChainPolicy.ExtraStore.Add(caCertificate);
-            chain.Build(certificate);
+            chain.ChainPolicy.VerificationFlags = X509VerificationFlags.AllowUnknownCertificateAuthority;
+            var chainValid = chain.Build(certificate);
 
             var issuedByCa = false;
             // Starts at 1 because element 0 is the certificate being validated, so a certificate
@@ -31,7 +32,7 @@ namespace JalneBex.ServiceModel.Internal.Cert
                 }
             }
 
-            if (chain.ChainElements.Count < 2 || !issuedByCa)
+            if (!chainValid || chain.ChainElements.Count < 2 || !issuedByCa)
             {
                 throw new SecurityTokenValidationException("Certificate was not issued by a trusted issuer");
             }
