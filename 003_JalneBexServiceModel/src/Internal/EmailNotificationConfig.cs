@@ -149,7 +149,7 @@ namespace JalneBex.ServiceModel.Internal
         void AddRange( int number1, int number2, int totalStepsCount, List<int> res )
         {
             var i = number1 - 1;
-            while ( i <= ( number2 - 1 ) && i <= totalStepsCount )
+            while ( i <= ( number2 - 1 ) && i < totalStepsCount )
             {
                 res.Add( i++ );
             }
