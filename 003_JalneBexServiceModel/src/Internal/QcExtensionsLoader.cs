@@ -55,11 +55,11 @@ namespace JalneBex.ServiceModel.Internal
                     // Files that are not assemblies throw here. The empty catch skips them, along
                     // with any load failure.
                     var asmName = AssemblyName.GetAssemblyName(path);
-                    // Skips assemblies already loaded by full name, so their extensions are not
-                    // returned from this folder at all.
-                    bool shouldLoad = !AppDomain.CurrentDomain.GetAssemblies().Any(a => a.FullName.Equals(asmName.FullName));
-                    if (shouldLoad)
-                        domAssembly = Assembly.LoadFrom(path);
+                    // Assemblies already loaded by full name are not loaded again; the loaded
+                    // instance is scanned instead.
+                    var loadedAssembly = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.FullName.Equals(asmName.FullName));
+                    bool shouldLoad = loadedAssembly == null;
+                    domAssembly = shouldLoad ? Assembly.LoadFrom(path) : loadedAssembly;
                 }
                 catch
                 { }
