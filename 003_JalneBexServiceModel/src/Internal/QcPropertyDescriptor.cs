@@ -74,9 +74,8 @@ namespace JalneBex.ServiceModel.Internal
 
 		public override int GetHashCode()
 	    {
-	        // Uses the case-sensitive string hash while Equals ignores case, and throws when
-	        // propertyName is null.
-	        return propertyName.GetHashCode();
+	        // Uses a case-insensitive string hash to match Equals; a null propertyName hashes to 0.
+	        return propertyName == null ? 0 : StringComparer.OrdinalIgnoreCase.GetHashCode(propertyName);
 	    }
 	}
 
