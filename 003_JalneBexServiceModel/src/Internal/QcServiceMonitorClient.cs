@@ -74,19 +74,11 @@ namespace JalneBex.ServiceModel.Internal
         /// </summary>
         public void StartMonitoring()
         {
-            // Every exception is swallowed here, so the caller never learns whether the service
-            // received the request. A failed call leaves no trace, and later calls on this client
-            // may keep failing the same way without any report.
-            try
-            {
-                // This call goes through the duplex channel, so the instructions that follow
-                // arrive on the callback instance passed to the constructor. That instance must be
-                // ready to handle them before this call is made.
-                this.Channel.StartMonitoring();
-            }
-            catch (Exception)
-            {
-            }
+            // Every exception is passed on to the caller, so the caller learns when the service
+            // did not receive the request. This call goes through the duplex channel, so the
+            // instructions that follow arrive on the callback instance passed to the constructor.
+            // That instance must be ready to handle them before this call is made.
+            this.Channel.StartMonitoring();
         }
 
         /// <summary>
@@ -94,7 +86,7 @@ namespace JalneBex.ServiceModel.Internal
         /// </summary>
         public void StopMonitoring()
         {
-            // Failures are ignored here as they are in StartMonitoring. Callers can therefore call
+            // Failures are ignored here, unlike in StartMonitoring. Callers can therefore call
             // this during shutdown even when the connection is already broken or the service is
             // gone.
             try
