@@ -168,8 +168,8 @@ namespace JalneBex.ServiceModel.Internal
 
 		/// <summary>
 		/// An error message on the run wins over everything. Otherwise one partially successful
-		/// step makes the whole run partial. Steps reporting Failed do not by themselves change the
-		/// result.
+		/// step makes the whole run partial. A step reporting Failed makes the whole run failed,
+		/// ahead of any partial result.
 		/// </summary>
 		public RunStatus Status
 		{
@@ -179,6 +179,8 @@ namespace JalneBex.ServiceModel.Internal
 					return RunStatus.Failed;
 				if (stepStatusesOriginal != null)
 				{
+					if (stepStatusesOriginal.Any(stepStatus => stepStatus.Status == RunStatus.Failed))
+						return RunStatus.Failed;
 					if (stepStatusesOriginal.Any(stepStatus => stepStatus.Status == RunStatus.PartialSuccess))
 						return RunStatus.PartialSuccess;
 				}
