@@ -37,8 +37,11 @@ namespace JalneBex.ServiceModel.Internal
         /// <param name="stepIndex">The index of the step to be moved.</param>
         public void MoveStepDown(int stepIndex)
         {
-            // On the last index this passes Count as the target, which is out of range after the
-            // removal.
+            // The last step has no position below it, so it stays where it is.
+            if (stepIndex == Count - 1)
+            {
+                return;
+            }
             MoveStep(stepIndex, stepIndex + 1);
         }
 
@@ -48,6 +51,11 @@ namespace JalneBex.ServiceModel.Internal
         /// <param name="stepIndex">The index of the step to be moved.</param>
         public void MoveStepUp(int stepIndex)
         {
+            // The first step has no position above it, so it stays where it is.
+            if (stepIndex == 0)
+            {
+                return;
+            }
             MoveStep(stepIndex, stepIndex - 1);
         }
 
