@@ -77,7 +77,7 @@ namespace JalneBex.ServiceModel
                     // so we must look it
 
                     QcCounter secondCounter = this.runSummary.MappingRunCounters.MappedObjects1;
-                    Internal.ObjectsCounterDescriptor secondCounterDescriptor = secondCounter.InternalCounter.Descriptor as Internal.ObjectsCounterDescriptor;
+                    Internal.ObjectsCounterDescriptor secondCounterDescriptor = (secondCounter != null && secondCounter.InternalCounter != null) ? secondCounter.InternalCounter.Descriptor as Internal.ObjectsCounterDescriptor : null;
 
                     // The second counter is taken only if it matches the filter's connection;
                     // otherwise the first stays, even though it belongs to another connection.
@@ -110,7 +110,7 @@ namespace JalneBex.ServiceModel
                     // so we must look it
 
                     QcCounter secondCounter = this.runSummary.MappingRunCounters.ObjectsToMap1;
-                    Internal.ObjectsCounterDescriptor secondCounterDescriptor = secondCounter.InternalCounter.Descriptor as Internal.ObjectsCounterDescriptor;
+                    Internal.ObjectsCounterDescriptor secondCounterDescriptor = (secondCounter != null && secondCounter.InternalCounter != null) ? secondCounter.InternalCounter.Descriptor as Internal.ObjectsCounterDescriptor : null;
 
                     if ((secondCounterDescriptor != null) && (secondCounterDescriptor.ConnectionId == connectionIdFromFilter))
                     {
@@ -141,7 +141,7 @@ namespace JalneBex.ServiceModel
                     // so we must look it
 
                     QcCounter secondCounter = this.runSummary.MappingRunCounters.ObjectsToUnmap1;
-                    Internal.ObjectsCounterDescriptor secondCounterDescriptor = secondCounter.InternalCounter.Descriptor as Internal.ObjectsCounterDescriptor;
+                    Internal.ObjectsCounterDescriptor secondCounterDescriptor = (secondCounter != null && secondCounter.InternalCounter != null) ? secondCounter.InternalCounter.Descriptor as Internal.ObjectsCounterDescriptor : null;
 
                     if ((secondCounterDescriptor != null) && (secondCounterDescriptor.ConnectionId == connectionIdFromFilter))
                     {
@@ -184,7 +184,7 @@ namespace JalneBex.ServiceModel
                     // so we must look it
 
                     QcCounter secondCounter = this.runSummary.MappingRunCounters.ObjectsMappedInThisRun1;
-                    Internal.ObjectsCounterDescriptor secondCounterDescriptor = secondCounter.InternalCounter.Descriptor as Internal.ObjectsCounterDescriptor;
+                    Internal.ObjectsCounterDescriptor secondCounterDescriptor = (secondCounter != null && secondCounter.InternalCounter != null) ? secondCounter.InternalCounter.Descriptor as Internal.ObjectsCounterDescriptor : null;
 
                     if ((secondCounterDescriptor != null) && (secondCounterDescriptor.ConnectionId == connectionIdFromFilter))
                     {
@@ -221,7 +221,7 @@ namespace JalneBex.ServiceModel
                     // so we must look it
 
                     QcCounter secondCounter = this.runSummary.MappingRunCounters.ObjectsUnmappedInThisRun1;
-                    Internal.ObjectsCounterDescriptor secondCounterDescriptor = secondCounter.InternalCounter.Descriptor as Internal.ObjectsCounterDescriptor;
+                    Internal.ObjectsCounterDescriptor secondCounterDescriptor = (secondCounter != null && secondCounter.InternalCounter != null) ? secondCounter.InternalCounter.Descriptor as Internal.ObjectsCounterDescriptor : null;
 
                     if ((secondCounterDescriptor != null) && (secondCounterDescriptor.ConnectionId == connectionIdFromFilter))
                     {
