@@ -108,7 +108,8 @@ namespace JalneBex.ServiceModel
                 if (counterDescriptor != null && counterDescriptor.ConnectionId != filterConnectionId)
                 {
                     var alternativeCounter = _runSummary.WorkflowStepRunCounters.MappedObjects1;
-                    var alternativeCounterDescriptor = alternativeCounter.InternalCounter.Descriptor as ObjectsCounterDescriptor;
+                    var alternativeCounterDescriptor = alternativeCounter != null && alternativeCounter.InternalCounter != null
+                        ? alternativeCounter.InternalCounter.Descriptor as ObjectsCounterDescriptor : null;
                     if (alternativeCounterDescriptor != null && alternativeCounterDescriptor.ConnectionId == filterConnectionId)
                     {
                         counter = alternativeCounter;
@@ -132,7 +133,8 @@ namespace JalneBex.ServiceModel
                 if (counterDescriptor != null && counterDescriptor.ConnectionId != filterConnectionId)
                 {
                     var alternativeCounter = _runSummary.WorkflowStepRunCounters.ObjectsToMap1;
-                    var alternativeCounterDescriptor = alternativeCounter.InternalCounter.Descriptor as ObjectsCounterDescriptor;
+                    var alternativeCounterDescriptor = alternativeCounter != null && alternativeCounter.InternalCounter != null
+                        ? alternativeCounter.InternalCounter.Descriptor as ObjectsCounterDescriptor : null;
                     if (alternativeCounterDescriptor != null && alternativeCounterDescriptor.ConnectionId == filterConnectionId)
                     {
                         counter = alternativeCounter;
@@ -157,7 +159,8 @@ namespace JalneBex.ServiceModel
                 if (counterDescriptor != null && counterDescriptor.ConnectionId != filterConnectionId)
                 {
                     var alternativeCounter = _runSummary.WorkflowStepRunCounters.ObjectsMappedInThisRun1;
-                    var alternativeCounterDescriptor = alternativeCounter.InternalCounter.Descriptor as ObjectsCounterDescriptor;
+                    var alternativeCounterDescriptor = alternativeCounter != null && alternativeCounter.InternalCounter != null
+                        ? alternativeCounter.InternalCounter.Descriptor as ObjectsCounterDescriptor : null;
                     if (alternativeCounterDescriptor != null && alternativeCounterDescriptor.ConnectionId == filterConnectionId)
                     {
                         counter = alternativeCounter;
