@@ -17,7 +17,15 @@ namespace JalneBex.ServiceModel
         {
             RuleEntry entry = this[oldIndex];
             base.RemoveItem(oldIndex);
-            base.InsertItem(newIndex, entry);
+            try
+            {
+                base.InsertItem(newIndex, entry);
+            }
+            catch
+            {
+                base.InsertItem(oldIndex, entry);
+                throw;
+            }
         }
 
 
