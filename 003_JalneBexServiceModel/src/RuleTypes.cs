@@ -167,7 +167,7 @@ namespace JalneBex.ServiceModel.Internal
         /// <summary>
         /// One-shot variant with no cookie. maxLimit caps how many entries are returned.
         /// </summary>
-        [OperationContract]
+        [OperationContract(Name = "GetObjectsWithLimit")]
         IList<SystemEntry> GetObjects(string objectType, QcEntryFilter filter, int maxLimit);
         [OperationContract]
         int GetObjectsCount(string objectType);
