@@ -431,6 +431,7 @@ namespace JalneBex.UnifiedConnectorModel.Internal
         /// </summary>
         private static byte[] GetBytes(string stringValue)
         {
+            if (string.IsNullOrEmpty(stringValue)) return new byte[0];
             string[] stringNumbers = stringValue.Split('-');
             byte[] result = new byte[stringNumbers.Length];
             for (int i = 0; i < stringNumbers.Length; i++)
