@@ -315,12 +315,11 @@ namespace JalneBex.UnifiedConnectorModel.Internal
                     sb.Append(ch);
                 else
                 {
-                    // A code unit outside the allowed ranges always consumes the following unit as
-                    // well, and both are kept only when they form a valid pair.
-                    i++;
-                    if (i < s.Length)
+                    // A code unit outside the allowed ranges consumes the following unit as well
+                    // only when they form a valid pair, and then both are kept.
+                    if (i + 1 < s.Length)
                     {
-                        char nextch = s[i];
+                        char nextch = s[i + 1];
                         if (char.IsSurrogatePair(ch, nextch))
                         {
                             int codepoint = char.ConvertToUtf32(ch, nextch);
@@ -328,6 +327,7 @@ namespace JalneBex.UnifiedConnectorModel.Internal
                             {
                                 sb.Append(ch);
                                 sb.Append(nextch);
+                                i++;
                             }
                         }
                     }
