@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading.Tasks;
 using System.ServiceModel;
 using System.Xml;
 using JalneBex.ServiceModel;
@@ -145,6 +146,10 @@ namespace JalneBex.Tests
             Assert.Equal(new[] { "Name", "mail" }, filters.Select(f => f.PropertyDescriptor.PropertyName));
             Assert.IsType<QcAttributePropertyDescriptor>(filters[1].PropertyDescriptor);
             Assert.Empty(JalneBex.ServiceModel.ToolsForPropertyFilters.GetPropertyFilters(null));
+
+            var reading = Task.Run(() => XmlTools.ReadInOuterScope("<filter><newerElement /><subFilter /></filter>", new Filter(), (r, f) => f.ReadXml(r)));
+            Assert.True(reading.Wait(TimeSpan.FromSeconds(30)), "a filter with an unknown element is read to its end");
+            Assert.Single(reading.Result);
         }
 
         [Fact]
@@ -157,6 +162,8 @@ namespace JalneBex.Tests
                 Assert.Contains($"net.tcp://localhost:{port}/JalneBex.Server/QcService", error.Message);
                 Assert.Throws<ApplicationException>(() => service.ShareExistingConfiguration("/nonexistent/profile", "pw", new QcSqlCredentials()));
             }
+            var cache = new QcConnectionCacheClient(new NetTcpBinding(), new EndpointAddress($"net.tcp://localhost:{port}/JalneBex.Server/ConnectionCache"));
+            Assert.Contains("ConnectionCache", Assert.ThrowsAny<CommunicationException>(() => cache.GetObjects("user", null, 10)).Message);
         }
     }
 }

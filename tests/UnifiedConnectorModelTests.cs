@@ -27,7 +27,7 @@ namespace JalneBex.Tests
             {
                 new QcAttribute("cn", new[] { "plain", "line1\r\nline2", "   " }),
                 new QcAttribute("count", QcAttributeType.Integer, new[] { 3, 4 }, false, false),
-                new QcAttribute("photo", QcAttributeType.Binary, new[] { new byte[] { 0x0A, 0xFF } }, false, false),
+                new QcAttribute("photo", QcAttributeType.Binary, new[] { new byte[] { 0x0A, 0xFF }, new byte[0] }, false, false),
                 new QcAttribute("pwd", QcAttributeType.String, new[] { new byte[] { 1, 2 } }, true, true),
                 new QcAttribute("empty", QcAttributeType.Boolean, new bool[0], false, false),
             };
@@ -39,6 +39,7 @@ namespace JalneBex.Tests
             Assert.Equal(QcAttributeType.Integer, read[1].Type);
             Assert.Equal(new object[] { 3, 4 }, read[1].Values);
             Assert.Equal(new byte[] { 0x0A, 0xFF }, (byte[])read[2].Values[0]);
+            Assert.Empty((byte[])read[2].Values[1]);
             Assert.True(read[3].Secure && read[3].Encrypted);
             Assert.Equal(new byte[] { 1, 2 }, read[3].EncryptedValues.Single());
             Assert.Null(read[0].EncryptedValues);
@@ -92,6 +93,7 @@ namespace JalneBex.Tests
             Assert.True(XmlTools.IsValidXmlString("ok"));
             Assert.False(XmlTools.IsValidXmlString("bad\u0001"));
             Assert.True(XmlTools.IsValidXmlString(XmlTools.CorrectXmlStringToMakeValid("bad\u0001")));
+            Assert.Equal("badok", XmlTools.CorrectXmlStringToMakeValid("bad\u0001ok"));
             Assert.True(XmlTools.IsWhiteSpaceXmlString(" \t"));
         }
     }
