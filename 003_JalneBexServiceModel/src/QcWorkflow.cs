@@ -243,7 +243,7 @@ namespace JalneBex.ServiceModel
         {
             // Written by both lookups below; only the value from the object-type lookup decides
             // whether to save.
-            Boolean hasPairObjectTypes;
+            Boolean isNewPair;
 
             // Every step is checked before anything is sent, so a single incomplete step stops the
             // whole save and the message gives its order in the workflow.
@@ -274,12 +274,12 @@ namespace JalneBex.ServiceModel
                 if (step.LinkedObjectTypesPairId == Guid.Empty)
                 {
                     LinkedConnectionsPair[] linkedConncetionsPairs = this.qcService.QcServiceClient.EnumerateLinkedConnectionsPairs();
-                    LinkedConnectionsPair linkedConnectionPair = linkedConncetionsPairs.GetExistingOrCreateNewItem(step.SourceConnectionId, step.TargetConnectionId, out hasPairObjectTypes);
-                    LinkedObjectTypesPair objectTypePair = linkedConnectionPair.LinkedObjectTypePairs.GetExistingOrCreateNewItem(step.SourceConnectionId, step.TargetConnectionId, step.SourceObjectType, step.TargetObjectType, out hasPairObjectTypes);
+                    LinkedConnectionsPair linkedConnectionPair = linkedConncetionsPairs.GetExistingOrCreateNewItem(step.SourceConnectionId, step.TargetConnectionId, out isNewPair);
+                    LinkedObjectTypesPair objectTypePair = linkedConnectionPair.LinkedObjectTypePairs.GetExistingOrCreateNewItem(step.SourceConnectionId, step.TargetConnectionId, step.SourceObjectType, step.TargetObjectType, out isNewPair);
 
                     // The pair is saved only when this flag is set after the object-type lookup;
                     // the step ids below are assigned either way.
-                    if (hasPairObjectTypes)
+                    if (isNewPair)
                     {
                         this.qcService.QcServiceClient.SaveLinkedConnectionsPair(linkedConnectionPair);
                     }
