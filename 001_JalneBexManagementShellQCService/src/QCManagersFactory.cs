@@ -12,7 +12,7 @@ namespace JalneBex.ManagementShell.QCServiceClient
         /// The connection is stored without a null check, so a null connection only fails once the
         /// manager is used.
         /// </summary>
-        public static IQCSyncHistoryManager1 GetQCSyncHistoryManager(QCServiceConnection connection)
+        public static IQCSyncHistoryManager GetQCSyncHistoryManager(QCServiceConnection connection)
         {
             return new QCSyncHistoryManager(connection);
         }

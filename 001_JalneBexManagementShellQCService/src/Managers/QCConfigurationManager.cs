@@ -38,7 +38,7 @@ namespace JalneBex.ManagementShell.QCServiceClient.Managers
                 // Workflows are fetched ten at a time. The caller can stop early, and the client
                 // is then disposed without reading the remaining pages.
                 IEnumerable<IList<QCWorkflow>> pagedWorkflowsList = ObjectsListsInvoker.GetObjectsLists<QCWorkflow, Workflow>(
-                    serviceClient.GetWorkflowsPage, channelId, pageSize, Converters1.ConverterForQCConfigurationObjects);
+                    serviceClient.GetWorkflowsPage, channelId, pageSize, SharedConverters.ConverterForQCConfigurationObjects);
                 foreach (IList<QCWorkflow> result in pagedWorkflowsList)
                 {
                     yield return result;

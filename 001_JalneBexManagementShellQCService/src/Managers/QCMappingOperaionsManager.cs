@@ -34,8 +34,8 @@ namespace JalneBex.ManagementShell.QCServiceClient.Managers
 
             using (QCObjectsReaderClient objectsReader = CreateQCMapper())
             {
-                QCObjectEntry o1 = Converters1.ConverterForQCObjects.Convert(obj1);
-                QCObjectEntry o2 = Converters1.ConverterForQCObjects.Convert(obj2);
+                QCObjectEntry o1 = SharedConverters.ConverterForQCObjects.Convert(obj1);
+                QCObjectEntry o2 = SharedConverters.ConverterForQCObjects.Convert(obj2);
                 return objectsReader.MapObjects(o1, o2, out errorMessage);
             }
         }
@@ -53,8 +53,8 @@ namespace JalneBex.ManagementShell.QCServiceClient.Managers
 
             using (QCObjectsReaderClient objectsReader = CreateQCMapper())
             {
-                QCObjectEntry o1 = Converters1.ConverterForQCObjects.Convert(obj1);
-                QCObjectEntry o2 = Converters1.ConverterForQCObjects.Convert(obj2);
+                QCObjectEntry o1 = SharedConverters.ConverterForQCObjects.Convert(obj1);
+                QCObjectEntry o2 = SharedConverters.ConverterForQCObjects.Convert(obj2);
                 return objectsReader.UnmapObjects(o1, o2, out errorMessage);
             }
         }

@@ -46,14 +46,14 @@ namespace JalneBex.ManagementShell.QCServiceClient.Managers
             // caller finishes or abandons the loop.
             using (QCObjectsReaderClient objectReaderClient = this.CreateQCObjectsReader())
             {
-                FilterForObjects filterToPass = Converters1.ConverterForQCObjects.Convert(qcObjectsfilter);
+                FilterForObjects filterToPass = SharedConverters.ConverterForQCObjects.Convert(qcObjectsfilter);
                 // The channel is opened once, and each GetObjectsPage call then reads the next
                 // page of it.
                 Guid channelId = objectReaderClient.CreateObjectsChannel(qcConnectionName, qcObjectType,
                                                                          filterToPass);
                 IEnumerable<IList<QCObject>> pagedQCObjectList =
                     ObjectsListsInvoker.GetObjectsLists<QCObject, QCObjectEntry>(objectReaderClient.GetObjectsPage, channelId, pageSize,
-                                                                              Converters1.ConverterForQCObjects);
+                                                                              SharedConverters.ConverterForQCObjects);
                 foreach (IList<QCObject> result in pagedQCObjectList)
                 {
                     yield return result;
@@ -75,7 +75,7 @@ namespace JalneBex.ManagementShell.QCServiceClient.Managers
 
             using (QCObjectsReaderClient objectReaderClient = this.CreateQCObjectsReader())
             {
-                QCObjectEntry objectToRead = Converters1.ConverterForQCObjects.Convert(qcObject);
+                QCObjectEntry objectToRead = SharedConverters.ConverterForQCObjects.Convert(qcObject);
                 // Unlike GetQCObjects, this channel is closed explicitly in the finally below,
                 // even if the caller stops enumerating early.
                 Guid channelId = objectReaderClient.CreateMappedObjectsChannel(objectToRead);
@@ -83,7 +83,7 @@ namespace JalneBex.ManagementShell.QCServiceClient.Managers
                 {
                     IEnumerable<IList<QCObject>> pagedQCObjectList =
                         ObjectsListsInvoker.GetObjectsLists<QCObject, QCObjectEntry>(objectReaderClient.GetObjectsPage, channelId, pageSize,
-                                                                                  Converters1.ConverterForQCObjects);
+                                                                                  SharedConverters.ConverterForQCObjects);
                     foreach (IList<QCObject> result in pagedQCObjectList)
                     {
                         yield return result;

@@ -37,7 +37,7 @@ namespace JalneBex.ManagementShell.QCServiceClient.Managers
             // Each call opens its own password sync client and disposes it when the call returns.
             using (QCPasswordSyncServiceClient psWebService = this.CreateQCPasswordSyncServiceClient())
             {
-                QCObjectEntry o1 = Converters1.ConverterForQCObjects.Convert(qcObject);
+                QCObjectEntry o1 = SharedConverters.ConverterForQCObjects.Convert(qcObject);
                 // Both passwords are turned into plain strings only for the service call.
                 // errorMessage and the result come from the service unchanged.
                 return psWebService.SetObjectPassword(o1, ConvertTools.ConvertToString(oldPassword), ConvertTools.ConvertToString(newPassword), out errorMessage);
@@ -59,7 +59,7 @@ namespace JalneBex.ManagementShell.QCServiceClient.Managers
             }
             using (QCPasswordSyncServiceClient psWebService = this.CreateQCPasswordSyncServiceClient())
             {
-                QCObjectEntry o1 = Converters1.ConverterForQCObjects.Convert(qcObject);
+                QCObjectEntry o1 = SharedConverters.ConverterForQCObjects.Convert(qcObject);
                 return psWebService.ResetObjectPassword(o1, ConvertTools.ConvertToString(newPassword), out errorMessage);
             }
         }

@@ -4,11 +4,11 @@ using JalneBex.ManagementShell.QCServiceClient.Converters;
 using JalneBex.ManagementShell.QCServiceClient.Filters;
 using JalneBex.ServiceModelPublic;
 using JalneBex.ServiceModel.Internal;
-using static JalneBex.ManagementShell.QCServiceClient.Converters.Converters1;
+using static JalneBex.ManagementShell.QCServiceClient.Converters.SharedConverters;
 
 namespace JalneBex.ManagementShell.QCServiceClient.Managers
 {
-    public class QCSyncHistoryManager : IQCSyncHistoryManager1
+    public class QCSyncHistoryManager : IQCSyncHistoryManager
     {
         #region Properties
         private QCServiceConnection ServiceConnection { get; set; }
@@ -36,7 +36,7 @@ namespace JalneBex.ManagementShell.QCServiceClient.Managers
             using (QCSyncHistoryReaderClient client = CreateQCSyncHistoryReader())
             {
                 IWorkflowSyncHistoryRun result = client.GetWorkflowSyncHistoryRun(runId);
-                QCHystorySummaryRun records = Converters1.ConverterForSyncHistoryObjects.Convert(result);
+                QCHystorySummaryRun records = SharedConverters.ConverterForSyncHistoryObjects.Convert(result);
                 return records;
             }
         }
@@ -51,13 +51,13 @@ namespace JalneBex.ManagementShell.QCServiceClient.Managers
             try
             {
                 client = CreateQCSyncHistoryReader();
-                FilterForRuns filterForRuns = Converters1.ConverterForSyncHistoryObjects.Convert(syncHistoryRunsFilter);
+                FilterForRuns filterForRuns = SharedConverters.ConverterForSyncHistoryObjects.Convert(syncHistoryRunsFilter);
                 // The channel id exists only on this client's connection, so every page request
                 // must go through the same client until paging ends.
                 Guid channelId = client.CreateSyncHistoryWorkflowRunsChannel(workflowName, filterForRuns);
                 // Passing client.GetWorkflowSyncHistoryRunsPage as the delegate ties each page
                 // fetch to this client, which must therefore stay alive for the whole iteration.
-                IEnumerable<IList<QCHystorySummaryRun>> pages = GetSyncHistoryObjectsLists<QCHystorySummaryRun, IWorkflowSyncHistoryRun>(client.GetWorkflowSyncHistoryRunsPage, channelId, pageSize, Converters1.ConverterForSyncHistoryObjects);
+                IEnumerable<IList<QCHystorySummaryRun>> pages = GetSyncHistoryObjectsLists<QCHystorySummaryRun, IWorkflowSyncHistoryRun>(client.GetWorkflowSyncHistoryRunsPage, channelId, pageSize, SharedConverters.ConverterForSyncHistoryObjects);
                 foreach (IList<QCHystorySummaryRun> page in pages)
                 {
                     yield return page;
@@ -81,7 +81,7 @@ namespace JalneBex.ManagementShell.QCServiceClient.Managers
                 Guid channelId = client.CreateSyncHistoryWorkflowStepsRunsChannel(workflowRunId);
                 // The step-run page reader serves both the per-run channel and the per-workflow
                 // filtered channel.
-                IEnumerable<IList<QCHistorySummaryStep>> pages = GetSyncHistoryObjectsLists<QCHistorySummaryStep, IWorkflowStepSyncHistoryRun>(client.GetWorkflowSyncHistoryStepRunsPage, channelId, pageSize, Converters1.ConverterForSyncHistoryObjects);
+                IEnumerable<IList<QCHistorySummaryStep>> pages = GetSyncHistoryObjectsLists<QCHistorySummaryStep, IWorkflowStepSyncHistoryRun>(client.GetWorkflowSyncHistoryStepRunsPage, channelId, pageSize, SharedConverters.ConverterForSyncHistoryObjects);
                 foreach (IList<QCHistorySummaryStep> page in pages)
                 {
                     yield return page;
@@ -102,11 +102,11 @@ namespace JalneBex.ManagementShell.QCServiceClient.Managers
             try
             {
                 client = CreateQCSyncHistoryReader();
-                FilterForRuns filterForRuns = Converters1.ConverterForSyncHistoryObjects.Convert(syncHistoryRunsFilter);
+                FilterForRuns filterForRuns = SharedConverters.ConverterForSyncHistoryObjects.Convert(syncHistoryRunsFilter);
                 Guid channelId = client.CreateSyncHistoryWorkflowsStepsRunsChannel(workflowName, filterForRuns);
                 // This uses the same page reader as the per-run overload, only over a channel
                 // built from the workflow name and filter.
-                IEnumerable<IList<QCHistorySummaryStep>> pages = GetSyncHistoryObjectsLists<QCHistorySummaryStep, IWorkflowStepSyncHistoryRun>(client.GetWorkflowSyncHistoryStepRunsPage, channelId, pageSize, Converters1.ConverterForSyncHistoryObjects);
+                IEnumerable<IList<QCHistorySummaryStep>> pages = GetSyncHistoryObjectsLists<QCHistorySummaryStep, IWorkflowStepSyncHistoryRun>(client.GetWorkflowSyncHistoryStepRunsPage, channelId, pageSize, SharedConverters.ConverterForSyncHistoryObjects);
                 foreach (IList<QCHistorySummaryStep> page in pages)
                 {
                     yield return page;
@@ -131,7 +131,7 @@ namespace JalneBex.ManagementShell.QCServiceClient.Managers
                 // Counter pages arrive as QCSyncHistoryStepCounter and are converted to
                 // QCObjectCategory. GetQCSyncHistoryDetails converts such a category back into a
                 // counter to open an operations channel.
-                IEnumerable<IList<QCObjectCategory>> pages = GetSyncHistoryObjectsLists<QCObjectCategory, QCSyncHistoryStepCounter>(client.GetWorkflowSyncHistoryStepCountersPage, channelId, pageSize, Converters1.ConverterForSyncHistoryObjects);
+                IEnumerable<IList<QCObjectCategory>> pages = GetSyncHistoryObjectsLists<QCObjectCategory, QCSyncHistoryStepCounter>(client.GetWorkflowSyncHistoryStepCountersPage, channelId, pageSize, SharedConverters.ConverterForSyncHistoryObjects);
                 foreach (IList<QCObjectCategory> page in pages)
                 {
                     yield return page;
@@ -152,9 +152,9 @@ namespace JalneBex.ManagementShell.QCServiceClient.Managers
             try
             {
                 client = CreateQCSyncHistoryReader();
-                FilterForRuns filterForRuns = Converters1.ConverterForSyncHistoryObjects.Convert(syncHistoryRunsFilter);
+                FilterForRuns filterForRuns = SharedConverters.ConverterForSyncHistoryObjects.Convert(syncHistoryRunsFilter);
                 Guid channelId = client.CreateSyncHistoryWorkflowsStepsCountersChannel(workflowName, filterForRuns);
-                IEnumerable<IList<QCObjectCategory>> pages = GetSyncHistoryObjectsLists<QCObjectCategory, QCSyncHistoryStepCounter>(client.GetWorkflowSyncHistoryStepCountersPage, channelId, pageSize, Converters1.ConverterForSyncHistoryObjects);
+                IEnumerable<IList<QCObjectCategory>> pages = GetSyncHistoryObjectsLists<QCObjectCategory, QCSyncHistoryStepCounter>(client.GetWorkflowSyncHistoryStepCountersPage, channelId, pageSize, SharedConverters.ConverterForSyncHistoryObjects);
                 foreach (IList<QCObjectCategory> page in pages)
                 {
                     yield return page;
@@ -175,12 +175,12 @@ namespace JalneBex.ManagementShell.QCServiceClient.Managers
             try
             {
                 client = CreateQCSyncHistoryReader();
-                FilterForOperations filterForOperations = Converters1.ConverterForSyncHistoryObjects.Convert(syncHistoryOperationsFilter);
+                FilterForOperations filterForOperations = SharedConverters.ConverterForSyncHistoryObjects.Convert(syncHistoryOperationsFilter);
                 // The category is converted back to the service's counter form because the
                 // operations channel is keyed by a step counter.
-                QCSyncHistoryStepCounter stepCounter = Converters1.ConverterForSyncHistoryObjects.Convert(counterIn);
+                QCSyncHistoryStepCounter stepCounter = SharedConverters.ConverterForSyncHistoryObjects.Convert(counterIn);
                 Guid channelId = client.CreateSyncHistoryWorkflowStepCounterOperationsChannel(stepCounter, filterForOperations);
-                IEnumerable<IList<QCSyncHistoryDetailsRecord>> pages = GetSyncHistoryObjectsLists<QCSyncHistoryDetailsRecord, QCSyncHistoryOperation>(client.GetWorkflowSyncHistoryOperationsPage, channelId, pageSize, Converters1.ConverterForSyncHistoryObjects);
+                IEnumerable<IList<QCSyncHistoryDetailsRecord>> pages = GetSyncHistoryObjectsLists<QCSyncHistoryDetailsRecord, QCSyncHistoryOperation>(client.GetWorkflowSyncHistoryOperationsPage, channelId, pageSize, SharedConverters.ConverterForSyncHistoryObjects);
                 foreach (IList<QCSyncHistoryDetailsRecord> page in pages)
                 {
                     yield return page;

@@ -8,7 +8,7 @@ namespace JalneBex.ManagementShell.QCServiceClient
     /// Queries of sync history can be made by run id or by workflow name with a filter. Each query
     /// returns a sequence of lists, one list per batch.
     /// </summary>
-    public interface IQCSyncHistoryManager1
+    public interface IQCSyncHistoryManager
     {
         QCHystorySummaryRun GetQCSyncHistorySummary(long runId);
 

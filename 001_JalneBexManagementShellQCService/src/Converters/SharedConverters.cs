@@ -3,7 +3,7 @@ namespace JalneBex.ManagementShell.QCServiceClient.Converters
     /// <summary>
     /// Holds one lazily created instance of each converter, shared across threads.
     /// </summary>
-    static class Converters1
+    static class SharedConverters
     {
         #region Properties
 
