@@ -568,13 +568,6 @@ namespace JalneBex.ManagementShell.Commandlets.Export
                         {
                             forceAll = true;
                         }
-
-                        if (!result)
-                        {
-                            UpdateSteps(connectionTransfer.ConnectionID, connection.Id.ToString());
-                            connectionTransfer.ConnectionID = connection.Id.ToString();
-                            continue;
-                        }
                     }
 
                     if (result || yesToAll)
