@@ -25,10 +25,11 @@ namespace JalneBex.Tests
 
         private string Endpoint(string service) => $"net.tcp://localhost:{port}/JalneBex.Server/{service}";
 
-        private (Collection<PSObject> Output, List<string> Errors, List<string> Warnings, PowerShell Shell) Run(string script, bool connected = true)
+        private (Collection<PSObject> Output, List<string> Errors, List<string> Warnings, PowerShell Shell) Run(string script, bool connected = true, params SessionStateCmdletEntry[] otherVersionCmdlets)
         {
             var state = InitialSessionState.CreateDefault2();
             state.ImportPSModule(new[] { ModulePath });
+            state.Commands.Add(otherVersionCmdlets);
             var shell = PowerShell.Create(state);
             if (connected)
             {
@@ -39,6 +40,7 @@ namespace JalneBex.Tests
             }
             shell.Runspace.SessionStateProxy.SetVariable("object", new ConverterForQCObjects().Convert(new QCObjectEntry { ConnectionName = "AD", ObjectEntry = new SystemEntry { Name = "Ann" } }));
             shell.Runspace.SessionStateProxy.SetVariable("category", new ConverterForSyncHistoryObjects().Convert(new QCSyncHistoryStepCounter { Name = QCCounterNames.UpdatedObj }));
+            shell.Runspace.SessionStateProxy.SetVariable("rule", JalneBex.ManagementShell.Generic.QCNameGenerationRule.Create(new List<string> { "cn" }));
             shell.AddScript(script);
             var errors = new List<string>();
             Collection<PSObject> output = new Collection<PSObject>();
@@ -87,6 +89,14 @@ namespace JalneBex.Tests
         {
             AssertReaches("Get-QCWorkflow", "QcServiceConfiguration");
             Assert.Contains("Parameter set cannot be resolved", Run("Get-QCWorkflow -Id wf -Name wf").Errors.Single());
+        }
+
+        [Fact]
+        public void RemoveNameGenerationRuleTakesClearWithTheRule()
+        {
+            var remove = new SessionStateCmdletEntry("Remove-QCNameGenerationRule", typeof(JalneBex.ManagementShell.Commandlets.RemoveNameGenerationRule), null);
+            var result = Run("Remove-QCNameGenerationRule -Identity $rule -Clear", true, remove);
+            Assert.Contains(Endpoint("QcServiceConfiguration"), Assert.Single(result.Errors));
         }
 
         [Fact]

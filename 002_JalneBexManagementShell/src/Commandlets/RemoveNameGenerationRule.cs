@@ -45,17 +45,5 @@ namespace JalneBex.ManagementShell.Commandlets
                 WriteErrorToConsole(ex);
             }
         }
-
-        /// <summary>
-        /// Clear and Identity cannot be used together. Identity is mandatory, so in practice this
-        /// fails whenever Clear is set.
-        /// </summary>
-        protected override void ValidateParameters()
-        {
-            if (!Parameters.Get(ParameterId.IsClear).IsEmpty && !Parameters.Get(ParameterId.NameGenerationRule).IsEmpty)
-            {
-                throw new Exception("Parameter set cannot be resolved using the specified named parameters.");
-            }
-        }
     }
 }
