@@ -29,11 +29,19 @@ namespace JalneBex.ManagementShell.Commandlets.BusinessLogic
                     parameters.User,
                     parameters.Domain,
                     ConnectionParameters.ToPlainString(parameters.Password));
-                    // Port is nullable; the cast happens only inside the non-null branch.
-                    service = new ServiceModel.QcService(parameters.ServerName, (int)parameters.Port);
-                    // Reading ServiceId here means any exception it throws comes out of this
-                    // method, before a ConnectionEntry is returned.
-                    var id = service.ServiceId;
+                    try
+                    {
+                        // Port is nullable; the cast happens only inside the non-null branch.
+                        service = new ServiceModel.QcService(parameters.ServerName, (int)parameters.Port);
+                        // Reading ServiceId here means any exception it throws comes out of this
+                        // method, before a ConnectionEntry is returned, once the impersonation ends.
+                        var id = service.ServiceId;
+                    }
+                    catch
+                    {
+                        impersonator.Dispose();
+                        throw;
+                    }
                     // The entry receives the impersonator together with the service, so both are
                     // handed back to the caller.
                     return new ConnectionEntry(service, impersonator);
@@ -44,9 +52,17 @@ namespace JalneBex.ManagementShell.Commandlets.BusinessLogic
                     parameters.User,
                     parameters.Domain,
                     ConnectionParameters.ToPlainString(parameters.Password));
-                    // With no port given, the constructor that takes only the server name is used.
-                    service = new ServiceModel.QcService(parameters.ServerName);
-                    var id = service.ServiceId;
+                    try
+                    {
+                        // With no port given, the constructor that takes only the server name is used.
+                        service = new ServiceModel.QcService(parameters.ServerName);
+                        var id = service.ServiceId;
+                    }
+                    catch
+                    {
+                        impersonator.Dispose();
+                        throw;
+                    }
                     return new ConnectionEntry(service, impersonator);
                 }
             }
