@@ -35,8 +35,6 @@ namespace JalneBex.ManagementShell.Commandlets
         [Alias("Source")]
         public object ConnectionSource
         {
-            // Source and target are stored under the same Connection id, so whichever setter runs
-            // later overwrites the value the manager receives.
             set { Parameters.Set(BusinessLogic.ParameterId.Connection, value); }
         }
 
@@ -45,7 +43,7 @@ namespace JalneBex.ManagementShell.Commandlets
         [ValidateNotNullOrEmpty]
         public object ConnectionTarget
         {
-            set { Parameters.Set(BusinessLogic.ParameterId.Connection, value); }
+            set { Parameters.Set(BusinessLogic.ParameterId.ConnectionTarget, value); }
         }
 
         protected override void ProcessRecord()

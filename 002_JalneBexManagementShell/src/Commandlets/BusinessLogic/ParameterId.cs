@@ -82,7 +82,8 @@ namespace JalneBex.ManagementShell.Commandlets.BusinessLogic
         /// Keep new members inside the region so the grouping stays consistent with the existing
         /// layout.
         /// </summary>
-        StepRunId
+        StepRunId,
+        ConnectionTarget
         #endregion
     }
 }

@@ -77,9 +77,9 @@ namespace JalneBex.ManagementShell.Commandlets.BusinessLogic
         }
 
         /// <summary>
-        /// Adds a step of the given type to the workflow, named as given and between the
-        /// connection the cmdlet hands on, and saves the workflow. The cmdlet keeps source and
-        /// target under one parameter, so the one connection stands on both sides.
+        /// Adds a step of the given type to the workflow, named as given and from the source
+        /// connection (Connection) to the target connection (ConnectionTarget), and saves the
+        /// workflow.
         /// </summary>
         public List<QCSyncStep> NewSynsStep()
         {
@@ -93,19 +93,26 @@ namespace JalneBex.ManagementShell.Commandlets.BusinessLogic
             {
                 throw new Exception("Type not found.");
             }
-            object connectionValue = ConnectionManager.AsItems(Parametes.Get(ParameterId.Connection).Value).SingleOrDefault();
+            QCConnection source = GetStepConnection(ParameterId.Connection);
+            QCConnection target = GetStepConnection(ParameterId.ConnectionTarget);
+            QCSyncStep step = QCSyncStep.AddStep(workflow, stepType);
+            step.Source.Name = Parametes.Get<string>(ParameterId.Name);
+            step.Source.SourceConnectionId = source.Id;
+            step.Source.TargetConnectionId = target.Id;
+            workflow.SaveConfiguration();
+            return new List<QCSyncStep> { step };
+        }
+
+        private QCConnection GetStepConnection(ParameterId id)
+        {
+            object connectionValue = ConnectionManager.AsItems(Parametes.Get(id).Value).SingleOrDefault();
             QCConnection connection = connectionValue as QCConnection
                 ?? ConnectionManager.GetConnection(connectionValue?.ToString(), Service);
             if (connection == null)
             {
                 throw new Exception("Connection with the specified name not found. Specify an existing connection.");
             }
-            QCSyncStep step = QCSyncStep.AddStep(workflow, stepType);
-            step.Source.Name = Parametes.Get<string>(ParameterId.Name);
-            step.Source.SourceConnectionId = connection.Id;
-            step.Source.TargetConnectionId = connection.Id;
-            workflow.SaveConfiguration();
-            return new List<QCSyncStep> { step };
+            return connection;
         }
     }
 }
